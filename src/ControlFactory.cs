@@ -4,6 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using InstallDesigner.Controls;
 using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace InstallDesigner
@@ -36,6 +39,7 @@ namespace InstallDesigner
                         ctrl = new ScriptLabel(newName);
                         break;
                     case "TLinkXXX":
+                    case "TLinkLabel":
                     case "Link":
                         ctrl = new ScriptLink(newName);
                         break;
@@ -53,6 +57,7 @@ namespace InstallDesigner
                     case "PictureBox":
                         ctrl = new ScriptPictureBox(newName);
                         break;
+                    case "TNewGroupBox":
                     case "GroupBox":
                         ctrl = new ScriptGroupBox(newName);
                         break;
@@ -145,6 +150,87 @@ namespace InstallDesigner
 
             }
 
+        }
+
+        /// <summary>
+        /// Like SetControlProperties, but each value is first turned into its property's type: a
+        /// designer file gives strings for fonts, colours, points and sizes, numbers for ints and
+        /// enums, objects for check lists and event bodies and arrays for items; the INI importer
+        /// gives strings and ready values.
+        /// </summary>
+        public static void SetControlPropertiesWithTypes(Control ctrl, Hashtable propertyList)
+        {
+            PropertyDescriptorCollection ctrlProperties = TypeDescriptor.GetProperties(ctrl);
+
+            foreach (DictionaryEntry entry in propertyList)
+            {
+                PropertyDescriptor desc = ctrlProperties[(string)entry.Key];
+                if (desc == null || entry.Value == null)
+                    continue;
+
+                try
+                {
+                    desc.SetValue(ctrl, ConvertToPropertyType(desc, entry.Value));
+                }
+                catch (Exception e)
+                {
+                    System.Diagnostics.Trace.WriteLine(e.Message);
+                }
+            }
+        }
+
+        static object ConvertToPropertyType(PropertyDescriptor desc, object value)
+        {
+            Type type = desc.PropertyType;
+
+            if (type == typeof(GridCheckBoxList))
+            {
+                GridCheckBoxList source = value as GridCheckBoxList;
+                GridCheckBoxList defaults = desc.Name == "Anchors" ? ControlContainer.BuildAnchors()
+                    : desc.Name == "ExStyle" ? ControlContainer.BuildExStyle() : ControlContainer.BuildStyle();
+                Dictionary<string, bool> values = (Dictionary<string, bool>)defaults.Values;
+                IDictionary<string, bool> stored = source != null ? (IDictionary<string, bool>)source.Values
+                    : ((JToken)value)["Values"].ToObject<Dictionary<string, bool>>();
+
+                foreach (KeyValuePair<string, bool> flag in stored)
+                    values[flag.Key] = flag.Value;
+
+                // The selection text is set before anyone listens, so that the next edit reports
+                // these flags as its old value.
+                GridCheckBoxList list = new GridCheckBoxList(desc.Name);
+                list.Values = values;
+                list.SelectedItem = list.ToString();
+                list.PropertyValueChanged += ControlContainer.GridCheckBoxList_PropertyValueChanged;
+                return list;
+            }
+
+            JToken token = value as JToken;
+            if (token != null)
+            {
+                if (token is JValue)
+                    value = ((JValue)token).Value;
+                else
+                    return token.ToObject(type);
+
+                if (value == null)
+                    return null;
+            }
+
+            if (type.IsInstanceOfType(value))
+                return value;
+
+            if (type.IsEnum)
+            {
+                string text = value as string;
+                if (text != null && !text.Trim().All(char.IsDigit))
+                    return Enum.Parse(type, text, true);
+                return Enum.ToObject(type, Convert.ToInt64(value, CultureInfo.InvariantCulture));
+            }
+
+            if (value is string)
+                return TypeDescriptor.GetConverter(type).ConvertFromInvariantString((string)value);
+
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.IO;
 using InstallDesigner.Scripts;
-using InstallDesigner.Parsers.InnoSetup;
 using System.Windows.Forms;
 using InstallDesigner.Controls;
 using WeifenLuo.WinFormsUI.Docking;

@@ -6,27 +6,6 @@ namespace InstallDesigner.Controls
     using InstallDesigner.Common;
 
     /// <summary>
-    /// TextBox mode to use.
-    /// </summary>
-    public enum TextBoxMode
-    {
-        /// <summary>
-        /// Editbox with mode set to leftJustify
-        /// </summary>
-        leftJustify,
-
-        /// <summary>
-        /// Editbox with mode set to rightJustify
-        /// </summary>
-        rightJustify,
-
-        /// <summary>
-        /// Editbox with mode set to password
-        /// </summary>
-        password
-    }
-
-    /// <summary>
     /// A derived class of TextBox, used in the designer to SGui standard editbox. It allows to edit control-specific Properties.
     /// </summary>
     public class ScriptTextBox : TextBox, IScriptName

@@ -17,7 +17,7 @@ namespace InstallDesigner.Scripts {
 
             string anchor = string.Empty;
             // Each checked anchor is prefixed with ", ".
-            foreach (KeyValuePair<string, bool> item in ((GridCheckBoxList)Value).Values) {
+            foreach (KeyValuePair<string, bool> item in (Dictionary<string, bool>)((GridCheckBoxList)Value).Values) {
                 if (item.Value)
                     anchor += string.Format(", {0}", item.Key);
             } // End loop

@@ -7,34 +7,6 @@ namespace InstallDesigner.Scripts
     using InstallDesigner.Controls;
 
     /// <summary>
-    /// Implemented explicitly by each property class, so a class with both interfaces can emit
-    /// different text per target; callers must cast to pick the platform.
-    /// </summary>
-    interface IScriptNsis
-    {        
-        /// <summary>
-        /// Returns NSIS definition of the object's instance.
-        /// </summary>
-        /// <param name="data">The data filled in by the CodeGenerationData class.</param>
-        /// <returns>String containing definition of the object's instance.</returns>
-        string Definition(object data);
-    }
-
-    /// <summary>
-    /// Shares its method signature with IScriptNsis, so a class implementing both needs explicit
-    /// implementations to tell them apart.
-    /// </summary>
-    interface IScriptInno
-    {
-        /// <summary>
-        /// Returns Inno definition of the object's instance.
-        /// </summary>
-        /// <param name="data">The data filled in by the CodeGenerationData class.</param>
-        /// <returns>String containing definition of the object's instance.</returns>
-        string Definition(object data);
-    }
-
-    /// <summary>
     /// A base class for all ScriptPr classes. Provides PlatformAsString helper.
     /// </summary>
     [Serializable]

@@ -21,7 +21,7 @@ namespace InstallDesigner.Scripts {
 
             string style = string.Empty;
             // Each checked key becomes ${KEY} after a '|' separator.
-            foreach (KeyValuePair<string, bool> item in ((GridCheckBoxList)Value).Values) {
+            foreach (KeyValuePair<string, bool> item in (Dictionary<string, bool>)((GridCheckBoxList)Value).Values) {
                 if (item.Value)
                     style += string.Format("|${{{0}}}", item.Key);
             } // End loop
