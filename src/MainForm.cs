@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using InstallDesigner.Controls;
 using InstallDesigner.Properties;
 using InstallDesigner.Scripts;
 using ScintillaNET;
+using VPKSoft.ScintillaLexers;
 
 namespace InstallDesigner
 {
@@ -30,6 +32,14 @@ namespace InstallDesigner
         private ControlCounter _controlCounter;
         private readonly List<Control> _selection = new List<Control>();
         private string _trialMessage;
+
+        /// <summary>
+        /// The page shown, or null.
+        /// </summary>
+        public ControlContainer Page
+        {
+            get { return _page; }
+        }
 
         public MainForm(string fileName)
         {
@@ -124,6 +134,11 @@ namespace InstallDesigner
 
             _pageArea.Controls.Add(_page);
             _page.Show();
+
+            string configFile = Path.GetTempFileName();
+            File.WriteAllText(configFile, Resources.stylers_model);
+            ScintillaLexers.CreateLexerFromFile(_preview, platform == DesignerPlatform.Nsis ? "page.nsh" : "page.iss", configFile);
+            File.Delete(configFile);
 
             PropertyWindow.EnumerateControls(_page);
             SelectControl(_page, false);
