@@ -29,6 +29,7 @@ namespace InstallDesigner
             _counter.Add("ComboBox", 0);
             _counter.Add("Button", 0);
             _counter.Add("CheckBox", 0);
+            _counter.Add("TreeView", 0);
             _counter.Add("MonthCalender", 0);
 
             _counter.Add("DatePicker", 0);

@@ -236,7 +236,6 @@ namespace InstallDesigner
 
             control.Location = location;
             _page.Controls.Add(control);
-            control.BringToFront();
             AttachControl(control);
 
             PropertyWindow.EnumerateControls(_page);
