@@ -40,6 +40,7 @@ namespace InstallDesigner
                         break;
                     case "TLinkXXX":
                     case "TLinkLabel":
+                    case "LinkLabel":
                     case "Link":
                         ctrl = new ScriptLink(newName);
                         break;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using InstallDesigner.Controls;
 using InstallDesigner.Properties;
@@ -12,8 +13,8 @@ using VPKSoft.ScintillaLexers;
 namespace InstallDesigner
 {
     /// <summary>
-    /// The main window: the toolbox on the left, the page in the middle, the property window on
-    /// the right and the script preview below.
+    /// The main window: the toolbox on the left, the page in the middle, the property window and
+    /// the change history on the right and the script preview below.
     /// </summary>
     public partial class MainForm : Form
     {
@@ -26,12 +27,31 @@ namespace InstallDesigner
         private ToolBoxWindow _toolBox;
         private Panel _pageArea;
         private Scintilla _preview;
+        private ListBox _history;
 
         private ControlContainer _page;
         private DesignerPlatform _platform;
         private ControlCounter _controlCounter;
+        private UndoManager _undoManager;
         private readonly List<Control> _selection = new List<Control>();
+        private readonly FormRectTracker _pageTracker = new FormRectTracker();
         private string _trialMessage;
+
+        // A move or resize with the mouse: the handle, where it started and the bounds before it.
+        private TrackerHit _dragHit = TrackerHit.hitNothing;
+        private Point _dragStart;
+        private Dictionary<Control, Rectangle> _dragBounds;
+
+        public MainForm(string fileName)
+        {
+            InitializeComponent();
+
+            Application.AddMessageFilter(new MessageFilter());
+            MessageFilter.SetForm(this);
+
+            if (!string.IsNullOrEmpty(fileName))
+                Load += (s, e) => OpenFile(fileName);
+        }
 
         /// <summary>
         /// The page shown, or null.
@@ -41,12 +61,9 @@ namespace InstallDesigner
             get { return _page; }
         }
 
-        public MainForm(string fileName)
+        public UndoManager UndoManager
         {
-            InitializeComponent();
-
-            if (!string.IsNullOrEmpty(fileName))
-                Load += (s, e) => OpenFile(fileName);
+            get { return _undoManager; }
         }
 
         #region Layout
@@ -55,7 +72,7 @@ namespace InstallDesigner
         {
             Text = EvaluationInfo.coInstallDesigner;
             Icon = Resources.AppIcon;
-            ClientSize = new Size(1100, 720);
+            ClientSize = new Size(1180, 760);
             StartPosition = FormStartPosition.CenterScreen;
             KeyPreview = true;
 
@@ -64,9 +81,31 @@ namespace InstallDesigner
             menuFile.MenuItems.Add(new MenuItem("&New...", menuItemNew_Click, Shortcut.CtrlN));
             menuFile.MenuItems.Add("-");
             menuFile.MenuItems.Add(new MenuItem("E&xit", (s, e) => Close()));
+
+            MenuItem menuEdit = _mainMenu.MenuItems.Add("&Edit");
+            menuEdit.MenuItems.Add(new MenuItem("&Undo", (s, e) => Undo(-1), Shortcut.CtrlZ));
+            menuEdit.MenuItems.Add(new MenuItem("&Redo", (s, e) => Redo(-1), Shortcut.CtrlY));
+            menuEdit.MenuItems.Add("-");
+            menuEdit.MenuItems.Add(new MenuItem("Cu&t", (s, e) => CutSelection(), Shortcut.CtrlX));
+            menuEdit.MenuItems.Add(new MenuItem("&Copy", (s, e) => CopySelection(), Shortcut.CtrlC));
+            menuEdit.MenuItems.Add(new MenuItem("&Paste", (s, e) => Paste(), Shortcut.CtrlV));
+            menuEdit.MenuItems.Add(new MenuItem("&Delete", (s, e) => DeleteSelection()));
+            menuEdit.MenuItems.Add("-");
+            MenuItem menuAlign = menuEdit.MenuItems.Add("&Align");
+            foreach (ControlAlign align in Enum.GetValues(typeof(ControlAlign)))
+            {
+                ControlAlign value = align;
+                menuAlign.MenuItems.Add(new MenuItem(align.ToString(), (s, e) => AlignSelection(value)));
+            }
+            MenuItem menuSameSize = menuEdit.MenuItems.Add("&Make Same Size");
+            foreach (ControlSameSize sameSize in Enum.GetValues(typeof(ControlSameSize)))
+            {
+                ControlSameSize value = sameSize;
+                menuSameSize.MenuItems.Add(new MenuItem(sameSize.ToString(), (s, e) => MakeSelectionSameSize(value)));
+            }
             Menu = _mainMenu;
 
-            _toolBox = new ToolBoxWindow { Dock = DockStyle.Left, Width = 170 };
+            _toolBox = new ToolBoxWindow { Dock = DockStyle.Left, Width = 150 };
             ToolBoxTab tab = new ToolBoxTab("Controls");
             foreach (string kind in new[] { "Label", "Link", "TextBox", "GroupBox", "PictureBox", "ListBox", "ComboBox", "Button",
                 "CheckBox", "TreeView", "DatePicker", "Panel", "ProgressBar", "RichTextBox", "RadioButton", "TrackBar" })
@@ -75,19 +114,32 @@ namespace InstallDesigner
             }
             _toolBox.Tabs.Add(tab);
 
-            PropertyWindow = new PropertyWindow { Dock = DockStyle.Right, Width = 300 };
+            PropertyWindow = new PropertyWindow { Dock = DockStyle.Fill };
             PropertyWindow.PropertyValueChanged += PropertyWindow_PropertyValueChanged;
             PropertyWindow.ObjectPicked += control => SelectControl(control, false);
+
+            _history = new ListBox { Dock = DockStyle.Bottom, Height = 150, IntegralHeight = false };
+            _history.DoubleClick += History_DoubleClick;
+
+            Panel rightPanel = new Panel { Dock = DockStyle.Right, Width = 300 };
+            rightPanel.Controls.Add(PropertyWindow);
+            rightPanel.Controls.Add(new Splitter { Dock = DockStyle.Bottom });
+            rightPanel.Controls.Add(_history);
+            rightPanel.Controls.Add(new Label { Dock = DockStyle.Bottom, Text = "History (double-click an entry to undo or redo it)", Height = 18 });
 
             _preview = new Scintilla { Dock = DockStyle.Bottom, Height = 220, ReadOnly = true, WrapMode = WrapMode.None };
 
             _pageArea = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = SystemColors.AppWorkspace };
+            _pageArea.Paint += PageArea_Paint;
+            _pageArea.MouseDown += PageArea_MouseDown;
+            _pageArea.MouseMove += PageArea_MouseMove;
+            _pageArea.MouseUp += (s, e) => EndDrag();
 
             Controls.Add(_pageArea);
             Controls.Add(new Splitter { Dock = DockStyle.Bottom });
             Controls.Add(_preview);
             Controls.Add(new Splitter { Dock = DockStyle.Right });
-            Controls.Add(PropertyWindow);
+            Controls.Add(rightPanel);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(_toolBox);
         }
@@ -113,14 +165,36 @@ namespace InstallDesigner
         /// </summary>
         public void NewPage(DesignerPlatform platform)
         {
+            ShowPage(CreatePage(platform), platform);
+        }
+
+        /// <summary>
+        /// A page with its own counter and history; controls that arrive from a file join both
+        /// without a history entry.
+        /// </summary>
+        private ControlContainer CreatePage(DesignerPlatform platform)
+        {
+            ClosePage();
+
             _controlCounter = new ControlCounter();
-            ShowPage(new ControlContainer(_controlCounter.GetNextName("Page"), platform), platform);
+            _undoManager = new UndoManager();
+            _undoManager.AfterControlPasteActionEvent += UndoManager_AfterControlPaste;
+            _undoManager.AfterControlDeleteActionEvent += RemoveControl;
+            _undoManager.AfterPositionSizeChangeActionEvent += RefreshTrackers;
+            _undoManager.AfterPerformChangeActionEvent += UndoManager_AfterPerformChange;
+
+            ControlContainer page = new ControlContainer(_controlCounter.GetNextName("Page"), platform);
+            page.AfterControlCreatedEvent += control =>
+            {
+                _undoManager.CreateControlWithoutHistory(control);
+                AttachControl(control);
+            };
+            _undoManager.CreateControlWithoutHistory(page);
+            return page;
         }
 
         private void ShowPage(ControlContainer page, DesignerPlatform platform)
         {
-            ClosePage();
-
             _page = page;
             _platform = platform;
             _page.TopLevel = false;
@@ -129,20 +203,24 @@ namespace InstallDesigner
             _page.DragEnter += Page_DragEnter;
             _page.DragDrop += Page_DragDrop;
             _page.MouseDown += Page_MouseDown;
-            foreach (Control control in _page.Controls)
-                AttachControl(control);
+            _page.MouseMove += Page_MouseMove;
+            _page.MouseUp += (s, e) => EndDrag();
+            _page.Paint += Page_Paint;
+            _page.OnSetKey = Page_OnSetKey;
 
             _pageArea.Controls.Add(_page);
             _page.Show();
+            MessageFilter.SetFrameContainer(_page);
 
             string configFile = Path.GetTempFileName();
             File.WriteAllText(configFile, Resources.stylers_model);
             ScintillaLexers.CreateLexerFromFile(_preview, platform == DesignerPlatform.Nsis ? "page.nsh" : "page.iss", configFile);
             File.Delete(configFile);
 
+            _undoManager.ForceUndoRedraw();
             PropertyWindow.EnumerateControls(_page);
             SelectControl(_page, false);
-            UpdatePreview();
+            PageChanged();
         }
 
         private void ClosePage()
@@ -150,6 +228,7 @@ namespace InstallDesigner
             if (_page == null)
                 return;
 
+            MessageFilter.SetNullFrameContainer();
             _selection.Clear();
             PropertyWindow.SelectObject(null, _platform);
             PropertyWindow.EnumerateControls(null);
@@ -159,46 +238,16 @@ namespace InstallDesigner
         }
 
         /// <summary>
-        /// Shows the page's script in the preview.
+        /// After every change: the preview shows the page's script, the grid and the handles the
+        /// page as it now is.
         /// </summary>
-        private void UpdatePreview()
+        private void PageChanged()
         {
             _preview.ReadOnly = false;
             _preview.Text = _page == null ? string.Empty : _page.Compile(_trialMessage, false);
             _preview.ReadOnly = true;
-        }
-
-        #endregion
-
-        #region Files
-
-        /// <summary>
-        /// Opens the designer file as the page shown.
-        /// </summary>
-        public bool OpenFile(string fileName)
-        {
-            ContainerSerializer design = Common.JsonSerializer.ReadFromJsonFile<ContainerSerializer>(fileName);
-            if (design == null)
-            {
-                MessageBox.Show(this, string.Format("The file {0} holds no Install Designer page.", fileName), EvaluationInfo.coInstallDesigner,
-                    MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
-
-            _controlCounter = new ControlCounter();
-            ControlContainer page = new ControlContainer(_controlCounter.GetNextName("Page"), design.Platform);
-            string containerName;
-            page.Open(fileName, out containerName);
-            ShowPage(page, design.Platform);
-            return true;
-        }
-
-        /// <summary>
-        /// Opens the file on the window's own thread; another thread may call it.
-        /// </summary>
-        public void OpenFileOnUiThread(string fileName)
-        {
-            BeginInvoke(new Action(() => OpenFile(fileName)));
+            PropertyWindow.ShowProperties();
+            RefreshTrackers();
         }
 
         #endregion
@@ -234,41 +283,264 @@ namespace InstallDesigner
             else
                 ControlContainer.SetControlAnchors(control);
 
+            if (ControlContainer.SnapGrid)
+                location = new Point(ControlLayout.Snap(location.X, ControlContainer.GridSize), ControlLayout.Snap(location.Y, ControlContainer.GridSize));
             control.Location = location;
+            PutControl(control);
+            _undoManager.CreateControl(control);
+            return control;
+        }
+
+        /// <summary>
+        /// Adds the control to the page and selects it.
+        /// </summary>
+        private void PutControl(Control control)
+        {
             _page.Controls.Add(control);
             AttachControl(control);
-
             PropertyWindow.EnumerateControls(_page);
             SelectControl(control, false);
-            UpdatePreview();
-            return control;
+            PageChanged();
+        }
+
+        private void RemoveControl(Control control)
+        {
+            _selection.Remove(control);
+            _page.Controls.Remove(control);
+            if (_selection.Count == 0)
+                _selection.Add(_page);
+            PropertyWindow.EnumerateControls(_page);
+            PropertyWindow.SelectObject(_selection[0], _platform);
+            PageChanged();
         }
 
         private void AttachControl(Control control)
         {
             control.MouseDown += Control_MouseDown;
+            control.MouseMove += Control_MouseMove;
+            control.MouseUp += (s, e) => EndDrag();
         }
 
         private void Control_MouseDown(object sender, MouseEventArgs e)
         {
-            SelectControl((Control)sender, ModifierKeys == Keys.Control);
+            Control control = (Control)sender;
+            _page.Focus();
+
+            if (ModifierKeys == Keys.Control)
+            {
+                SelectControl(control, true);
+                return;
+            }
+
+            if (!_selection.Contains(control))
+                SelectControl(control, false);
+
+            if (e.Button == MouseButtons.Left)
+                BeginDrag(TrackerHit.hitMiddle, _selection.Where(c => c != _page));
+        }
+
+        private void Control_MouseMove(object sender, MouseEventArgs e)
+        {
+            Drag();
         }
 
         private void Page_MouseDown(object sender, MouseEventArgs e)
         {
+            _page.Focus();
+
+            foreach (Control control in _selection.Where(c => c != _page))
+            {
+                TrackerHit hit = new RectTracker(control.Bounds).HitTest(e.Location);
+                if (hit != TrackerHit.hitNothing && hit != TrackerHit.hitMiddle)
+                {
+                    BeginDrag(hit, new[] { control });
+                    return;
+                }
+            }
+
             SelectControl(_page, false);
+        }
+
+        private void Page_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (_dragHit != TrackerHit.hitNothing)
+            {
+                Drag();
+                return;
+            }
+
+            TrackerHit hover = TrackerHit.hitNothing;
+            foreach (Control control in _selection.Where(c => c != _page))
+            {
+                TrackerHit hit = new RectTracker(control.Bounds).HitTest(e.Location);
+                if (hit != TrackerHit.hitNothing && hit != TrackerHit.hitMiddle)
+                    hover = hit;
+            }
+            _page.Cursor = RectTracker.GetCursor(hover);
+        }
+
+        private void Page_Paint(object sender, PaintEventArgs e)
+        {
+            foreach (Control control in _selection.Where(c => c != _page))
+                new RectTracker(control.Bounds).Draw(e.Graphics);
+        }
+
+        private void PageArea_Paint(object sender, PaintEventArgs e)
+        {
+            if (_page == null)
+                return;
+
+            _pageTracker.m_rect = _page.Bounds;
+            _pageTracker.Draw(e.Graphics);
+        }
+
+        private void PageArea_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (_page == null)
+                return;
+
+            _pageTracker.m_rect = _page.Bounds;
+            TrackerHit hit = _pageTracker.HitTest(e.Location);
+            if (hit != TrackerHit.hitNothing)
+                BeginDrag(hit, new Control[] { _page });
+        }
+
+        private void PageArea_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (_dragHit != TrackerHit.hitNothing)
+            {
+                Drag();
+                return;
+            }
+
+            if (_page == null)
+                return;
+
+            _pageTracker.m_rect = _page.Bounds;
+            _pageArea.Cursor = RectTracker.GetCursor(_pageTracker.HitTest(e.Location));
+        }
+
+        private void BeginDrag(TrackerHit hit, IEnumerable<Control> controls)
+        {
+            _dragHit = hit;
+            _dragStart = Cursor.Position;
+            _dragBounds = controls.ToDictionary(c => c, c => c.Bounds);
+        }
+
+        /// <summary>
+        /// Moves or resizes the dragged controls by how far the mouse has gone, snapped to the
+        /// grid when snapping is on.
+        /// </summary>
+        private void Drag()
+        {
+            if (_dragHit == TrackerHit.hitNothing || MouseButtons != MouseButtons.Left)
+                return;
+
+            Point position = Cursor.Position;
+            foreach (KeyValuePair<Control, Rectangle> dragged in _dragBounds)
+            {
+                Rectangle bounds = RectTracker.Track(dragged.Value, _dragHit, position.X - _dragStart.X, position.Y - _dragStart.Y);
+                if (ControlContainer.SnapGrid && dragged.Key != _page)
+                    bounds = ControlLayout.SnapToGrid(bounds, _dragHit, ControlContainer.GridSize);
+                dragged.Key.Bounds = bounds;
+            }
+            RefreshTrackers();
+        }
+
+        /// <summary>
+        /// A move or resize that ends is one change in the history.
+        /// </summary>
+        private void EndDrag()
+        {
+            if (_dragHit == TrackerHit.hitNothing)
+                return;
+
+            _dragHit = TrackerHit.hitNothing;
+            RecordBounds(_dragBounds);
+        }
+
+        /// <summary>
+        /// Records the moves and resizes of the controls against their earlier bounds, then shows
+        /// the change.
+        /// </summary>
+        private void RecordBounds(Dictionary<Control, Rectangle> before)
+        {
+            bool changed = false;
+            foreach (KeyValuePair<Control, Rectangle> control in before)
+            {
+                if (control.Key.Location != control.Value.Location)
+                {
+                    _undoManager.ApplyChange(control.Key, UndoChange.Location, "Location", control.Value.Location, control.Key.Location);
+                    changed = true;
+                }
+                if (control.Key.Size != control.Value.Size)
+                {
+                    _undoManager.ApplyChange(control.Key, UndoChange.Size, "Size", control.Value.Size, control.Key.Size);
+                    changed = true;
+                }
+            }
+
+            if (changed)
+                PageChanged();
+        }
+
+        private void RefreshTrackers()
+        {
+            if (_page != null)
+                _page.Invalidate();
+            _pageArea.Invalidate();
+        }
+
+        /// <summary>
+        /// The arrow keys move the selected controls by one pixel, with Ctrl or Shift they resize
+        /// them.
+        /// </summary>
+        private void Page_OnSetKey(SetKeyEventArgs e)
+        {
+            int dx = e.Key == KeyEvent.Left ? -1 : e.Key == KeyEvent.Right ? 1 : 0;
+            int dy = e.Key == KeyEvent.Up ? -1 : e.Key == KeyEvent.Down ? 1 : 0;
+            if (dx == 0 && dy == 0)
+                return;
+
+            Dictionary<Control, Rectangle> before = _selection.Where(c => c != _page).ToDictionary(c => c, c => c.Bounds);
+            foreach (Control control in before.Keys)
+            {
+                if (e.ShiftCtrl)
+                    control.Size = new Size(Math.Max(1, control.Width + dx), Math.Max(1, control.Height + dy));
+                else
+                    control.Location = new Point(control.Left + dx, control.Top + dy);
+            }
+            RecordBounds(before);
+        }
+
+        private void AlignSelection(ControlAlign align)
+        {
+            List<Control> controls = _selection.Where(c => c != _page).ToList();
+            Dictionary<Control, Rectangle> before = controls.ToDictionary(c => c, c => c.Bounds);
+            ControlLayout.Align(controls, align);
+            RecordBounds(before);
+        }
+
+        private void MakeSelectionSameSize(ControlSameSize sameSize)
+        {
+            List<Control> controls = _selection.Where(c => c != _page).ToList();
+            Dictionary<Control, Rectangle> before = controls.ToDictionary(c => c, c => c.Bounds);
+            ControlLayout.SameSize(controls, sameSize);
+            RecordBounds(before);
         }
 
         /// <summary>
         /// Selects the control, or with toggle adds it to the selection or takes it out.
         /// </summary>
-        private void SelectControl(Control control, bool toggle)
+        public void SelectControl(Control control, bool toggle)
         {
             if (toggle && control != _page)
             {
                 _selection.Remove(_page);
                 if (!_selection.Remove(control))
                     _selection.Add(control);
+                if (_selection.Count == 0)
+                    _selection.Add(_page);
             }
             else
             {
@@ -278,13 +550,154 @@ namespace InstallDesigner
             }
 
             PropertyWindow.SelectObject(_selection.Count > 0 ? _selection[0] : null, _platform);
-            if (_page != null)
-                _page.Invalidate();
+            RefreshTrackers();
         }
 
         private void PropertyWindow_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
         {
-            UpdatePreview();
+            // A check list reports its own change; the grid's report of the same edit is not
+            // recorded again.
+            bool fromCheckList = e.ChangedItem is PropertyGridItem;
+            if (sender is Control && (fromCheckList || !(e.ChangedItem.Value is GridCheckBoxList)))
+            {
+                string property = fromCheckList ? e.ChangedItem.Label : e.ChangedItem.PropertyDescriptor.Name;
+                _undoManager.ApplyChange((Control)sender, UndoChange.Property, property, e.OldValue, e.ChangedItem.Value);
+            }
+
+            PageChanged();
+        }
+
+        #endregion
+
+        #region Undo and clipboard
+
+        public void Undo(int id)
+        {
+            if (_undoManager != null)
+                _undoManager.Undo(id);
+            PageChanged();
+        }
+
+        public void Redo(int id)
+        {
+            if (_undoManager != null)
+                _undoManager.Redo(id);
+            PageChanged();
+        }
+
+        private void UndoManager_AfterControlPaste(Control control)
+        {
+            PutControl(control);
+        }
+
+        private void UndoManager_AfterPerformChange(List<UndoItem> undoChanges, List<UndoItem> redoChanges)
+        {
+            _history.BeginUpdate();
+            _history.Items.Clear();
+            foreach (UndoItem item in undoChanges)
+                _history.Items.Add(item);
+            _history.Items.Add(RedoSeparator);
+            foreach (UndoItem item in redoChanges)
+                _history.Items.Add(item);
+            _history.EndUpdate();
+        }
+
+        private const string RedoSeparator = "---------- undone (to redo) ----------";
+
+        private void History_DoubleClick(object sender, EventArgs e)
+        {
+            UndoItem item = _history.SelectedItem as UndoItem;
+            if (item == null)
+                return;
+
+            if (_history.SelectedIndex < _history.Items.IndexOf(RedoSeparator))
+                Undo(item.Id);
+            else
+                Redo(item.Id);
+        }
+
+        private Control FirstSelectedControl()
+        {
+            return _selection.FirstOrDefault(c => c != _page);
+        }
+
+        public void CopySelection()
+        {
+            Control control = FirstSelectedControl();
+            if (control != null)
+                Clipboard.SetDataObject(ControlFactory.CopyControl2Ido(control), false);
+        }
+
+        public void CutSelection()
+        {
+            CopySelection();
+            DeleteSelection();
+        }
+
+        public void DeleteSelection()
+        {
+            foreach (Control control in _selection.Where(c => c != _page).ToList())
+            {
+                _undoManager.DeleteControl(control);
+                RemoveControl(control);
+            }
+        }
+
+        public Control Paste()
+        {
+            IDataObject data = Clipboard.GetDataObject();
+            if (_page == null || data == null)
+                return null;
+
+            Control control = ControlFactory.GetControlFromIdo(data, true, _page);
+            if (control == null)
+                return null;
+
+            PutControl(control);
+            _undoManager.CreateControl(control);
+            return control;
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.Delete && _page != null && _page.ContainsFocus)
+            {
+                DeleteSelection();
+                e.Handled = true;
+            }
+        }
+
+        #endregion
+
+        #region Files
+
+        /// <summary>
+        /// Opens the designer file as the page shown.
+        /// </summary>
+        public bool OpenFile(string fileName)
+        {
+            ContainerSerializer design = Common.JsonSerializer.ReadFromJsonFile<ContainerSerializer>(fileName);
+            if (design == null)
+            {
+                MessageBox.Show(this, string.Format("The file {0} holds no Install Designer page.", fileName), EvaluationInfo.coInstallDesigner,
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+
+            ControlContainer page = CreatePage(design.Platform);
+            string containerName;
+            page.Open(fileName, out containerName);
+            ShowPage(page, design.Platform);
+            return true;
+        }
+
+        /// <summary>
+        /// Opens the file on the window's own thread; another thread may call it.
+        /// </summary>
+        public void OpenFileOnUiThread(string fileName)
+        {
+            BeginInvoke(new Action(() => OpenFile(fileName)));
         }
 
         #endregion

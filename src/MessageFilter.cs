@@ -14,6 +14,8 @@ namespace InstallDesigner {
         }
 
         const int WM_PAINT = 0x000F;
+
+        static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
         const int WM_KEYDOWN = 0x0100;
 
         const int VK_LEFT = 37;
@@ -140,8 +142,9 @@ namespace InstallDesigner {
             control = Control.FromHandle(msg.HWnd);
 
             // A paint for the container or any control inside it refreshes the whole main form
-            // instead; SetForm must have run first.
-            if (_frameContainer != null && _frameContainer.Contains(control)) {
+            // instead; SetForm must have run first. Mono queues the paints that Refresh causes
+            // and passes them through here again, so there each window paints itself.
+            if (_frameContainer != null && _frameContainer.Contains(control) && !IsMono) {
                 if (msg.Msg == WM_PAINT) {
                     _formMain.Refresh();
                     return true;

@@ -76,7 +76,7 @@ namespace InstallDesigner
         public delegate void AfterPositionSizeChangeActionHandler();
         public event AfterPositionSizeChangeActionHandler AfterPositionSizeChangeActionEvent;
 
-        public delegate void AfterControlPasteActionHandler(System.Windows.Forms.IDataObject ido);
+        public delegate void AfterControlPasteActionHandler(System.Windows.Forms.Control control);
         public event AfterControlPasteActionHandler AfterControlPasteActionEvent;
 
         public delegate void AfterControlDeleteActionHandler(System.Windows.Forms.Control control);
@@ -93,9 +93,8 @@ namespace InstallDesigner
 
         public void CreateControl(System.Windows.Forms.Control control)
         {
-            // Keys are 1-based and taken from the current count; after a removal this may equal an
-            // existing key, and Add then throws.
-            int i = Controls.Keys.Count + 1;
+            // Keys are 1-based and never reused, so a control taken off by undo keeps its key.
+            int i = Controls.Keys.Count == 0 ? 1 : Controls.Keys.Max() + 1;
             Controls.Add(i, control);
             RemoveExceedActions();
             // Only the control name is formatted; the type argument has no placeholder.
@@ -105,15 +104,8 @@ namespace InstallDesigner
 
         public void CreateControlWithoutHistory(System.Windows.Forms.Control control)
         {
-            // Unlike CreateControl, an existing key is overwritten instead of throwing; used when
-            // undo/redo restores a control.
-            int i = Controls.Keys.Count + 1;
-            System.Windows.Forms.Control existing = null;
-            if (Controls.TryGetValue(i, out existing))
-            {
-                Controls[i] = control;
-                return;
-            }
+            // Registers a control that arrives from a file or an import, with no history entry.
+            int i = Controls.Keys.Count == 0 ? 1 : Controls.Keys.Max() + 1;
             Controls.Add(i, control);
         }
 
@@ -232,28 +224,27 @@ namespace InstallDesigner
                         // as it looked at undo time, not at creation.
                         if (UndoClipboard.ContainsKey(change.Id)) UndoClipboard[change.Id] = ControlFactory.CopyControl2Ido(control);
                         else UndoClipboard.Add(change.Id, ControlFactory.CopyControl2Ido(control));
-                        // The key is freed here; redo registers the rebuilt control again under
-                        // Count + 1, which can differ from the original ControlId.
+                        // The key is freed here; redo registers the rebuilt control under it again.
                         Controls.Remove(change.ControlId); //************ This shall be in prepared clipboard
                         if (AfterControlDeleteActionEvent != null) AfterControlDeleteActionEvent(control);
                     }
                     else
                     {
-                        // The designer is notified before the control is rebuilt and registered
-                        // here. UndoClipboard must hold change.Id, which the undo branch always
-                        // adds first.
-                        if (AfterControlPasteActionEvent != null) AfterControlPasteActionEvent(UndoClipboard[change.Id]);
+                        // The control is rebuilt under its own key, so later entries still find
+                        // it, and that same instance is handed to the designer. UndoClipboard must
+                        // hold change.Id, which the undo branch always adds first.
                         control = ControlFactory.GetControlFromIdo(UndoClipboard[change.Id], false, null);
-                        CreateControlWithoutHistory(control);
+                        Controls[change.ControlId] = control;
+                        if (AfterControlPasteActionEvent != null) AfterControlPasteActionEvent(control);
                     }
                     break;
                 case UndoChange.Delete:
                     if (isUndo)
                     {
                         // Relies on the copy DeleteControl stored under this entry's Id.
-                        if (AfterControlPasteActionEvent != null) AfterControlPasteActionEvent(UndoClipboard[change.Id]);
                         control = ControlFactory.GetControlFromIdo(UndoClipboard[change.Id], false, null);
-                        CreateControlWithoutHistory(control);
+                        Controls[change.ControlId] = control;
+                        if (AfterControlPasteActionEvent != null) AfterControlPasteActionEvent(control);
                     }
                     else
                     {
