@@ -616,6 +616,9 @@ namespace InstallDesigner
                 Redo(item.Id);
         }
 
+        // The designer's own clipboard: Mono's cannot carry a control's snapshot.
+        private IDataObject _clipboard;
+
         private Control FirstSelectedControl()
         {
             return _selection.FirstOrDefault(c => c != _page);
@@ -625,7 +628,7 @@ namespace InstallDesigner
         {
             Control control = FirstSelectedControl();
             if (control != null)
-                Clipboard.SetDataObject(ControlFactory.CopyControl2Ido(control), false);
+                _clipboard = ControlFactory.CopyControl2Ido(control);
         }
 
         public void CutSelection()
@@ -645,11 +648,10 @@ namespace InstallDesigner
 
         public Control Paste()
         {
-            IDataObject data = Clipboard.GetDataObject();
-            if (_page == null || data == null)
+            if (_page == null || _clipboard == null)
                 return null;
 
-            Control control = ControlFactory.GetControlFromIdo(data, true, _page);
+            Control control = ControlFactory.GetControlFromIdo(_clipboard, true, _page);
             if (control == null)
                 return null;
 
@@ -661,7 +663,7 @@ namespace InstallDesigner
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            if (e.KeyCode == Keys.Delete && _page != null && _page.ContainsFocus)
+            if (e.KeyCode == Keys.Delete && _page != null && !PropertyWindow.ContainsFocus)
             {
                 DeleteSelection();
                 e.Handled = true;
