@@ -4,6 +4,9 @@ using InstallDesigner.Controls;
 using InstallDesigner.Scripts;
 using Xunit;
 
+// WinForms under Mono wants one thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace InstallDesigner.Tests
 {
     public class PropertiesTests
