@@ -68,7 +68,7 @@ namespace InstallDesigner
 
                 //===========
 
-                string[] controlTypes = { "Label", "Text", "Password", "ComboBox", "DropList", "ListBox", "CheckBox", "RadioButton", "Icon", "Bitmap", "GroupBox", "Link", "Button" };
+                string[] controlTypes = { "Label", "Text", "Password", "ComboBox", "DropList", "ListBox", "CheckBox", "Button", "RadioButton", "Icon", "Bitmap", "GroupBox", "Link" };
 
 
                 foreach (string section in sections)

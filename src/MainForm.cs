@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using InstallDesigner.Common;
 using InstallDesigner.Controls;
 using InstallDesigner.Properties;
 using InstallDesigner.Scripts;
@@ -24,6 +25,7 @@ namespace InstallDesigner
         public static PropertyWindow PropertyWindow;
 
         private MainMenu _mainMenu;
+        private MenuItem _menuRecent;
         private ToolBoxWindow _toolBox;
         private Panel _pageArea;
         private Scintilla _preview;
@@ -36,6 +38,19 @@ namespace InstallDesigner
         private readonly List<Control> _selection = new List<Control>();
         private readonly FormRectTracker _pageTracker = new FormRectTracker();
         private string _trialMessage;
+        private string _fileName;
+        private bool _changed;
+        private OpenRecentList _openRecentList;
+
+        /// <summary>
+        /// Raised when the page gets unsaved changes or loses them.
+        /// </summary>
+        public event OnUiChange UiChange;
+
+        /// <summary>
+        /// Raised when files are dropped on the window.
+        /// </summary>
+        public event OnUiDragDrop UiDragDrop;
 
         // A move or resize with the mouse: the handle, where it started and the bounds before it.
         private TrackerHit _dragHit = TrackerHit.hitNothing;
@@ -48,6 +63,19 @@ namespace InstallDesigner
 
             Application.AddMessageFilter(new MessageFilter());
             MessageFilter.SetForm(this);
+
+            UiChange += e => UpdateTitle();
+            UiDragDrop += e => OpenFile(e.Files[0]);
+            AllowDrop = true;
+            _pageArea.AllowDrop = true;
+            DragEnter += Files_DragEnter;
+            DragDrop += Files_DragDrop;
+            _pageArea.DragEnter += Files_DragEnter;
+            _pageArea.DragDrop += Files_DragDrop;
+
+            _openRecentList = AppConfigHelper.ReadRoF();
+            _openRecentList.RemoveNonExisting();
+            _openRecentList.UpdateMenu(_menuRecent, menuItemOpenRecent_Click);
 
             if (!string.IsNullOrEmpty(fileName))
                 Load += (s, e) => OpenFile(fileName);
@@ -79,6 +107,13 @@ namespace InstallDesigner
             _mainMenu = new MainMenu();
             MenuItem menuFile = _mainMenu.MenuItems.Add("&File");
             menuFile.MenuItems.Add(new MenuItem("&New...", menuItemNew_Click, Shortcut.CtrlN));
+            menuFile.MenuItems.Add(new MenuItem("&Open...", menuItemOpen_Click, Shortcut.CtrlO));
+            _menuRecent = menuFile.MenuItems.Add("Open &Recent");
+            _menuRecent.MenuItems.Add(new MenuItem("(the last ten files)") { Enabled = false });
+            menuFile.MenuItems.Add(new MenuItem("&Save", (s, e) => Save(false), Shortcut.CtrlS));
+            menuFile.MenuItems.Add(new MenuItem("Save &As...", (s, e) => Save(true)));
+            menuFile.MenuItems.Add("-");
+            menuFile.MenuItems.Add(new MenuItem("&Import InstallOptions INI...", menuItemImport_Click));
             menuFile.MenuItems.Add("-");
             menuFile.MenuItems.Add(new MenuItem("E&xit", (s, e) => Close()));
 
@@ -166,6 +201,8 @@ namespace InstallDesigner
         public void NewPage(DesignerPlatform platform)
         {
             ShowPage(CreatePage(platform), platform);
+            _fileName = null;
+            UpdateTitle();
         }
 
         /// <summary>
@@ -221,6 +258,7 @@ namespace InstallDesigner
             PropertyWindow.EnumerateControls(_page);
             SelectControl(_page, false);
             PageChanged();
+            SetChanged(false);
         }
 
         private void ClosePage()
@@ -248,6 +286,7 @@ namespace InstallDesigner
             _preview.ReadOnly = true;
             PropertyWindow.ShowProperties();
             RefreshTrackers();
+            SetChanged(true);
         }
 
         #endregion
@@ -674,11 +713,39 @@ namespace InstallDesigner
 
         #region Files
 
+        private void menuItemOpen_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = DesignFilter })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    OpenFile(dialog.FileName);
+            }
+        }
+
+        private void menuItemOpenRecent_Click(object sender, EventArgs e)
+        {
+            OpenFile((string)((MenuItem)sender).Tag);
+        }
+
+        private void menuItemImport_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "InstallOptions dialogs (*.ini)|*.ini|All files (*.*)|*.*" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    ImportIni(dialog.FileName);
+            }
+        }
+
+        private const string DesignFilter = "Install Designer pages (*.json)|*.json|All files (*.*)|*.*";
+
         /// <summary>
-        /// Opens the designer file as the page shown.
+        /// Opens the designer file as the page shown; an .ini file is imported.
         /// </summary>
         public bool OpenFile(string fileName)
         {
+            if (string.Equals(Path.GetExtension(fileName), ".ini", StringComparison.OrdinalIgnoreCase))
+                return ImportIni(fileName);
+
             ContainerSerializer design = Common.JsonSerializer.ReadFromJsonFile<ContainerSerializer>(fileName);
             if (design == null)
             {
@@ -691,6 +758,9 @@ namespace InstallDesigner
             string containerName;
             page.Open(fileName, out containerName);
             ShowPage(page, design.Platform);
+            _fileName = fileName;
+            AddRecentFile(fileName);
+            UpdateTitle();
             return true;
         }
 
@@ -700,6 +770,110 @@ namespace InstallDesigner
         public void OpenFileOnUiThread(string fileName)
         {
             BeginInvoke(new Action(() => OpenFile(fileName)));
+        }
+
+        /// <summary>
+        /// Shows an InstallOptions INI dialog as a new NSIS page with unsaved changes.
+        /// </summary>
+        public bool ImportIni(string fileName)
+        {
+            IniImporter importer = new IniImporter();
+            if (!importer.ReadIniDialog(fileName))
+            {
+                MessageBox.Show(this, string.Format("The file {0} holds no InstallOptions dialog.", fileName), EvaluationInfo.coInstallDesigner,
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+
+            ControlContainer page = CreatePage(DesignerPlatform.Nsis);
+            string containerName;
+            page.OpenContainer(importer.GetControls(), true, out containerName);
+            ShowPage(page, DesignerPlatform.Nsis);
+            _fileName = null;
+            SetChanged(true);
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the design and, beside it, its script (.nsh or .iss); asks for a file when the
+        /// page has none or saveAs is set.
+        /// </summary>
+        public bool Save(bool saveAs)
+        {
+            if (_page == null)
+                return false;
+
+            string fileName = _fileName;
+            if (saveAs || string.IsNullOrEmpty(fileName))
+            {
+                using (SaveFileDialog dialog = new SaveFileDialog { Filter = DesignFilter, DefaultExt = "json" })
+                {
+                    if (dialog.ShowDialog(this) != DialogResult.OK)
+                        return false;
+                    fileName = dialog.FileName;
+                }
+            }
+
+            return SaveAs(fileName);
+        }
+
+        public bool SaveAs(string fileName)
+        {
+            if (!_page.Save(fileName, ScriptFileName(fileName)))
+            {
+                MessageBox.Show(this, string.Format("The page could not be saved to {0}.", fileName), EvaluationInfo.coInstallDesigner,
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+
+            _fileName = fileName;
+            AddRecentFile(fileName);
+            SetChanged(false);
+            return true;
+        }
+
+        /// <summary>
+        /// The script saved beside the design: the same name, .nsh for NSIS, .iss for Inno Setup.
+        /// </summary>
+        public string ScriptFileName(string designerFile)
+        {
+            return Path.ChangeExtension(designerFile, _platform == DesignerPlatform.Nsis ? ".nsh" : ".iss");
+        }
+
+        private void AddRecentFile(string fileName)
+        {
+            _openRecentList.FileOpened(fileName);
+            AppConfigHelper.WriteRoF(_openRecentList);
+            _openRecentList.UpdateMenu(_menuRecent, menuItemOpenRecent_Click);
+        }
+
+        private void SetChanged(bool changed)
+        {
+            if (_changed == changed)
+                return;
+
+            _changed = changed;
+            UiChange?.Invoke(new UiChangeEventArgs(changed));
+        }
+
+        private void UpdateTitle()
+        {
+            string name = _fileName == null ? (_page == null ? null : "Untitled") : Path.GetFileName(_fileName);
+            Text = name == null ? EvaluationInfo.coInstallDesigner
+                : string.Format("{0}{1} - {2}", name, _changed ? " *" : string.Empty, EvaluationInfo.coInstallDesigner);
+        }
+
+        private void Files_DragEnter(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+                e.Effect = DragDropEffects.Copy;
+        }
+
+        private void Files_DragDrop(object sender, DragEventArgs e)
+        {
+            string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+            if (files != null && files.Length > 0)
+                UiDragDrop?.Invoke(new UiDragDropEventArgs(files));
         }
 
         #endregion
