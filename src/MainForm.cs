@@ -8,6 +8,7 @@ using InstallDesigner.Common;
 using InstallDesigner.Controls;
 using InstallDesigner.Properties;
 using InstallDesigner.Scripts;
+using InstallDesigner.Settings;
 using ScintillaNET;
 using VPKSoft.ScintillaLexers;
 
@@ -138,6 +139,9 @@ namespace InstallDesigner
                 ControlSameSize value = sameSize;
                 menuSameSize.MenuItems.Add(new MenuItem(sameSize.ToString(), (s, e) => MakeSelectionSameSize(value)));
             }
+            MenuItem menuBuild = _mainMenu.MenuItems.Add("&Build");
+            menuBuild.MenuItems.Add(new MenuItem("&Compile", (s, e) => CompilePage(false), Shortcut.F7));
+            menuBuild.MenuItems.Add(new MenuItem("Compile and &Run", (s, e) => CompilePage(true), Shortcut.F5));
             Menu = _mainMenu;
 
             _toolBox = new ToolBoxWindow { Dock = DockStyle.Left, Width = 150 };
@@ -874,6 +878,56 @@ namespace InstallDesigner
             string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
             if (files != null && files.Length > 0)
                 UiDragDrop?.Invoke(new UiDragDropEventArgs(files));
+        }
+
+        #endregion
+
+        #region Compile
+
+        /// <summary>
+        /// Saves the page, then builds a test installer around it with the platform's compiler;
+        /// the usage window shows the main script, a failure its error and line.
+        /// </summary>
+        public bool CompilePage(bool run)
+        {
+            if (_page == null || !Save(false))
+                return false;
+
+            string compilerPath = SettingsManager.Instance.LoadString(
+                _platform == DesignerPlatform.Nsis ? SettingsPath.Nsis : SettingsPath.InnoSetup, SettingsValues.CompilerPath);
+            if (string.IsNullOrEmpty(compilerPath) || !File.Exists(compilerPath))
+            {
+                MessageBox.Show(this, string.Format("The {0} compiler is not set or not found ({1}).\nSet its path in Tools > Settings.",
+                    ScriptPr.PlatformAsString(_platform), compilerPath), EvaluationInfo.coInstallDesigner, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
+
+            CompileDetails compileDetails = new CompileDetails
+            {
+                ScriptFile = ScriptFileName(_fileName),
+                CompilerPath = compilerPath,
+                DesignerPlatform = _platform,
+                CustomPageFunctions = _page.GetPageFunctions(),
+                Run = run
+            };
+
+            CompileResults compileResults;
+            Cursor = Cursors.WaitCursor;
+            bool success = new CommonCompiler().CompileAndGetResults(compileDetails, out compileResults);
+            Cursor = Cursors.Default;
+
+            if (success)
+            {
+                using (UsageForm usageForm = new UsageForm(compileResults, compileDetails.ScriptFile))
+                    usageForm.ShowDialog(this);
+            }
+            else
+            {
+                MessageBox.Show(this, string.Format("The {0} compiler reported an error on line {1}:\n\n{2}",
+                    ScriptPr.PlatformAsString(_platform), compileResults.ErrorLine, compileResults.ErrorText),
+                    EvaluationInfo.coInstallDesigner, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return success;
         }
 
         #endregion

@@ -53,7 +53,7 @@ namespace InstallDesigner.Common
                 // Each platform gets its own temp folder, so Nsis and InnoSetup runs never
                 // overwrite each other's template, log or setup exe.
                 var tempPath = Path.GetTempPath() + "InstallDesigner_" +
-                    compileDetails.DesignerPlatform.ToString() + "\\";
+                    compileDetails.DesignerPlatform.ToString() + Path.DirectorySeparatorChar;
                 // CreateDirectory does nothing if the folder already exists, so repeated compiles
                 // reuse the same folder.
                 Directory.CreateDirectory(tempPath);

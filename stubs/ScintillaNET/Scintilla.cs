@@ -113,6 +113,12 @@ namespace ScintillaNET
             return base.Lines.Length == 0 ? 1 : base.Lines.Length;
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            Colourise();
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             if (_colouring)
