@@ -42,6 +42,8 @@ namespace InstallDesigner
         private string _fileName;
         private bool _changed;
         private OpenRecentList _openRecentList;
+        private readonly ApplicationUpdater _applicationUpdater =
+            new ApplicationUpdater(OnlineInfo.coOnlinePath + OnlineInfo.coXmlVersion, new Version(VersionInfo.assemblyVersion));
 
         /// <summary>
         /// Raised when the page gets unsaved changes or loses them.
@@ -78,8 +80,23 @@ namespace InstallDesigner
             _openRecentList.RemoveNonExisting();
             _openRecentList.UpdateMenu(_menuRecent, menuItemOpenRecent_Click);
 
+            Load += (s, e) => CheckTrial();
             if (!string.IsNullOrEmpty(fileName))
                 Load += (s, e) => OpenFile(fileName);
+            FormClosed += (s, e) => _applicationUpdater.Stop();
+        }
+
+        /// <summary>
+        /// Asks the licence library whether the platform runs in trial mode; its notice is shown
+        /// and written into the preview.
+        /// </summary>
+        private void CheckTrial()
+        {
+            _trialMessage = AppProtector.AppProtectorInterface.TrialModeMessage(EvaluationInfo.coInstallDesigner, AppProtector.LicenseProduct.enInstallDesigner,
+                _platform == DesignerPlatform.Nsis ? AppProtector.LicenseSubProduct.enVisualInstallerNSIS : AppProtector.LicenseSubProduct.enVisualInstallerInnoSetup,
+                VersionInfo.assemblyVersion, EvaluationInfo.trialRunningString + EvaluationInfo.trialVisitWebsite, EvaluationInfo.coReleaseDate);
+            if (_trialMessage != null)
+                _applicationUpdater.ShowTrialMessage(_trialMessage);
         }
 
         /// <summary>
@@ -142,6 +159,8 @@ namespace InstallDesigner
             MenuItem menuBuild = _mainMenu.MenuItems.Add("&Build");
             menuBuild.MenuItems.Add(new MenuItem("&Compile", (s, e) => CompilePage(false), Shortcut.F7));
             menuBuild.MenuItems.Add(new MenuItem("Compile and &Run", (s, e) => CompilePage(true), Shortcut.F5));
+            MenuItem menuTools = _mainMenu.MenuItems.Add("&Tools");
+            menuTools.MenuItems.Add(new MenuItem("&Settings...", (s, e) => _applicationUpdater.ShowSettingsDialog(), Shortcut.F11));
             Menu = _mainMenu;
 
             _toolBox = new ToolBoxWindow { Dock = DockStyle.Left, Width = 150 };
@@ -252,6 +271,7 @@ namespace InstallDesigner
             _pageArea.Controls.Add(_page);
             _page.Show();
             MessageFilter.SetFrameContainer(_page);
+            CheckTrial();
 
             string configFile = Path.GetTempFileName();
             File.WriteAllText(configFile, Resources.stylers_model);

@@ -20,6 +20,7 @@ namespace InstallDesigner.Tests
         {
             var mainForm = new MainForm(null);
             mainForm.NewPage(platform);
+            ControlContainer.SnapGrid = false;
             return mainForm;
         }
 
