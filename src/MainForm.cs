@@ -81,6 +81,10 @@ namespace InstallDesigner
             _openRecentList.UpdateMenu(_menuRecent, menuItemOpenRecent_Click);
 
             Load += (s, e) => CheckTrial();
+            if (SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.ShowTipOfTheDay))
+                Load += (s, e) => _applicationUpdater.ShowTipOfTheDay();
+            if (SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.CheckForNewVersion))
+                Load += (s, e) => _applicationUpdater.CheckForUpdate(false);
             if (!string.IsNullOrEmpty(fileName))
                 Load += (s, e) => OpenFile(fileName);
             FormClosed += (s, e) => _applicationUpdater.Stop();
@@ -161,6 +165,8 @@ namespace InstallDesigner
             menuBuild.MenuItems.Add(new MenuItem("Compile and &Run", (s, e) => CompilePage(true), Shortcut.F5));
             MenuItem menuTools = _mainMenu.MenuItems.Add("&Tools");
             menuTools.MenuItems.Add(new MenuItem("&Settings...", (s, e) => _applicationUpdater.ShowSettingsDialog(), Shortcut.F11));
+            MenuItem menuHelp = _mainMenu.MenuItems.Add("&Help");
+            menuHelp.MenuItems.Add(new MenuItem("Check for &Updates...", (s, e) => _applicationUpdater.CheckForUpdate(true)));
             Menu = _mainMenu;
 
             _toolBox = new ToolBoxWindow { Dock = DockStyle.Left, Width = 150 };

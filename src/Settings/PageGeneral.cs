@@ -82,9 +82,9 @@ namespace InstallDesigner.Settings
 
         private void buttonCheckNow_Click(object sender, EventArgs e)
         {
-            // A new updater is built on each click from the site base and a fixed version string.
-            ApplicationUpdater updater = new ApplicationUpdater(String.Format("{0}version.xml", 
-                "http://www.product-site.example/"), new Version("1.0.1.11"));
+            // A new updater is built on each click from the update site and the program's version.
+            ApplicationUpdater updater = new ApplicationUpdater(OnlineInfo.coOnlinePath + OnlineInfo.coXmlVersion,
+                new Version(VersionInfo.assemblyVersion));
 
             updater.CheckForUpdate(true);
         }
