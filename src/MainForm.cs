@@ -42,6 +42,7 @@ namespace InstallDesigner
         private string _fileName;
         private bool _changed;
         private OpenRecentList _openRecentList;
+        private readonly PayloadCommunicator _payloadCommunicator = new PayloadCommunicator();
         private readonly ApplicationUpdater _applicationUpdater =
             new ApplicationUpdater(OnlineInfo.coOnlinePath + OnlineInfo.coXmlVersion, new Version(VersionInfo.assemblyVersion));
 
@@ -88,6 +89,18 @@ namespace InstallDesigner
             if (!string.IsNullOrEmpty(fileName))
                 Load += (s, e) => OpenFile(fileName);
             FormClosed += (s, e) => _applicationUpdater.Stop();
+
+            // Another start hands its file over through the pipe.
+            _payloadCommunicator.SetForm(this);
+            try
+            {
+                _payloadCommunicator.NamedPipeServerCreateServer();
+            }
+            catch (NotImplementedException e)
+            {
+                System.Diagnostics.Trace.WriteLine("The one-instance pipe is not available here: " + e.Message);
+            }
+            FormClosed += (s, e) => _payloadCommunicator.Destroy();
         }
 
         /// <summary>
@@ -166,6 +179,7 @@ namespace InstallDesigner
             MenuItem menuTools = _mainMenu.MenuItems.Add("&Tools");
             menuTools.MenuItems.Add(new MenuItem("&Settings...", (s, e) => _applicationUpdater.ShowSettingsDialog(), Shortcut.F11));
             MenuItem menuHelp = _mainMenu.MenuItems.Add("&Help");
+            menuHelp.MenuItems.Add(new MenuItem("&Contents", (s, e) => HelpLibrary().ShowHelpIndex()));
             menuHelp.MenuItems.Add(new MenuItem("Check for &Updates...", (s, e) => _applicationUpdater.CheckForUpdate(true)));
             Menu = _mainMenu;
 
@@ -566,6 +580,13 @@ namespace InstallDesigner
         /// </summary>
         private void Page_OnSetKey(SetKeyEventArgs e)
         {
+            if (e.Key == KeyEvent.F1)
+            {
+                Control selected = _selection.Count > 0 ? _selection[0] : _page;
+                HelpLibrary().ShowHelpForKeyword(new Scriptomator(_platform).GetControlTypeName(PropertyWindow.GetObjectScriptValues(selected, _platform)));
+                return;
+            }
+
             int dx = e.Key == KeyEvent.Left ? -1 : e.Key == KeyEvent.Right ? 1 : 0;
             int dy = e.Key == KeyEvent.Up ? -1 : e.Key == KeyEvent.Down ? 1 : 0;
             if (dx == 0 && dy == 0)
@@ -799,7 +820,12 @@ namespace InstallDesigner
         /// </summary>
         public void OpenFileOnUiThread(string fileName)
         {
-            BeginInvoke(new Action(() => OpenFile(fileName)));
+            BeginInvoke(new Action(() =>
+            {
+                Activate();
+                if (!string.IsNullOrEmpty(fileName))
+                    OpenFile(fileName);
+            }));
         }
 
         /// <summary>
@@ -957,5 +983,16 @@ namespace InstallDesigner
         }
 
         #endregion
+
+        /// <summary>
+        /// The help of the page's platform: the help file beside its compiler.
+        /// </summary>
+        public veldaTra.Common.ChmHelpLibrary HelpLibrary()
+        {
+            string compilerPath = SettingsManager.Instance.LoadString(
+                _platform == DesignerPlatform.Nsis ? SettingsPath.Nsis : SettingsPath.InnoSetup, SettingsValues.CompilerPath);
+            return new veldaTra.Common.ChmHelpLibrary(string.IsNullOrEmpty(compilerPath) ? string.Empty : Path.GetDirectoryName(compilerPath),
+                _platform == DesignerPlatform.InnoSetup);
+        }
     }
 }

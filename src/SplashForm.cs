@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using InstallDesigner.Properties;
+using InstallDesigner.Settings;
 
 namespace InstallDesigner
 {
@@ -41,9 +42,22 @@ namespace InstallDesigner
             _timer.Tick += Timer_Tick;
         }
 
+        // Held while the program runs, so that a later start knows of this one.
+        private static System.Threading.Mutex _instance;
+
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+
+            bool first;
+            _instance = new System.Threading.Mutex(true, "unSigned.Install.Designer.Instance", out first);
+            if (!first && !SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.AllowMultiOpen))
+            {
+                PayloadCommunicator.NamedPipeClientSendOptions(new NamedPipeXmlPayload { CommandLineArguments = _fileName });
+                Close();
+                return;
+            }
+
             _timer.Start();
         }
 

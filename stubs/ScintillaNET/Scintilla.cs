@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Text;
 using System.Windows.Forms;
 
 namespace ScintillaNET
@@ -127,29 +128,31 @@ namespace ScintillaNET
             base.OnTextChanged(e);
         }
 
-        /// <summary>Gives every character the style of the kind of text it belongs to.</summary>
+        /// <summary>
+        /// Gives every character the style of the kind of text it belongs to, by writing the text
+        /// again as RTF with those colours (selecting each piece would scroll the control).
+        /// </summary>
         public void Colourise()
         {
-            if (_colouring || !IsHandleCreated && TextLength == 0)
+            if (_colouring)
                 return;
             _colouring = true;
             bool readOnly = ReadOnly;
             try
             {
-                ReadOnly = false;
-                int start = SelectionStart, length = SelectionLength;
-                Apply(0, TextLength, 0);
+                string text = Text.Replace("\r\n", "\n");
+                int[] styles = new int[text.Length];
                 if (_lexer != Lexer.Null)
                 {
-                    string text = Text;
                     int pos = 0;
                     foreach (string line in text.Split('\n'))
                     {
-                        ColouriseLine(line, pos);
+                        ColouriseLine(line, pos, styles);
                         pos += line.Length + 1;
                     }
                 }
-                Select(start, length);
+                ReadOnly = false;
+                Rtf = ToRtf(text, styles);
             }
             finally
             {
@@ -158,7 +161,7 @@ namespace ScintillaNET
             }
         }
 
-        void ColouriseLine(string line, int offset)
+        void ColouriseLine(string line, int offset, int[] styles)
         {
             int i = 0;
             while (i < line.Length)
@@ -166,14 +169,14 @@ namespace ScintillaNET
                 char c = line[i];
                 if (c == ';' || (c == '#' && _lexer == Lexer.Nsis) || (c == '/' && i + 1 < line.Length && line[i + 1] == '/'))
                 {
-                    Apply(offset + i, line.Length - i, StyleComment);
+                    Apply(styles, offset + i, line.Length - i, StyleComment);
                     return;
                 }
                 if (c == '"' || c == '\'')
                 {
                     int end = line.IndexOf(c, i + 1);
                     end = end < 0 ? line.Length : end + 1;
-                    Apply(offset + i, end - i, StyleString);
+                    Apply(styles, offset + i, end - i, StyleString);
                     i = end;
                     continue;
                 }
@@ -182,7 +185,7 @@ namespace ScintillaNET
                     int end = i + 1;
                     while (end < line.Length && (char.IsLetterOrDigit(line[end]) || line[end] == '_' || line[end] == '{' || line[end] == '}' || line[end] == ']'))
                         end++;
-                    Apply(offset + i, end - i, c == '$' ? StyleVariable : StyleDirective);
+                    Apply(styles, offset + i, end - i, c == '$' ? StyleVariable : StyleDirective);
                     i = end;
                     continue;
                 }
@@ -192,7 +195,7 @@ namespace ScintillaNET
                     while (end < line.Length && (char.IsLetterOrDigit(line[end]) || line[end] == '_' || line[end] == ':' || line[end] == '.'))
                         end++;
                     if (_keywords.Contains(line.Substring(i, end - i).TrimEnd(':', '.')))
-                        Apply(offset + i, end - i, StyleKeyword);
+                        Apply(styles, offset + i, end - i, StyleKeyword);
                     i = end;
                     continue;
                 }
@@ -200,13 +203,39 @@ namespace ScintillaNET
             }
         }
 
-        void Apply(int start, int length, int styleIndex)
+        static void Apply(int[] styles, int start, int length, int style)
         {
-            Style style = _styles[styleIndex];
-            Select(start, length);
-            SelectionColor = style.ForeColor;
-            SelectionBackColor = style.BackColor;
-            SelectionFont = new Font(Font, (style.Bold ? FontStyle.Bold : FontStyle.Regular) | (style.Italic ? FontStyle.Italic : FontStyle.Regular));
+            for (int i = start; i < start + length && i < styles.Length; i++)
+                styles[i] = style;
+        }
+
+        string ToRtf(string text, int[] styles)
+        {
+            StringBuilder rtf = new StringBuilder();
+            rtf.Append("{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0\\fmodern ").Append(Font.Name).Append(";}}{\\colortbl ;");
+            for (int i = 0; i <= StyleDirective; i++)
+                rtf.AppendFormat("\\red{0}\\green{1}\\blue{2};", _styles[i].ForeColor.R, _styles[i].ForeColor.G, _styles[i].ForeColor.B);
+            rtf.Append("}\\f0\\fs").Append((int)Math.Round(Font.SizeInPoints * 2)).Append(' ');
+
+            int current = -1;
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (styles[i] != current)
+                {
+                    current = styles[i];
+                    rtf.Append("\\cf").Append(current + 1).Append(_styles[current].Bold ? "\\b " : "\\b0 ");
+                }
+                char c = text[i];
+                if (c == '\n')
+                    rtf.Append("\\par\n");
+                else if (c == '\\' || c == '{' || c == '}')
+                    rtf.Append('\\').Append(c);
+                else if (c > 127)
+                    rtf.Append("\\u").Append((int)c).Append('?');
+                else
+                    rtf.Append(c);
+            }
+            return rtf.Append('}').ToString();
         }
     }
 }
