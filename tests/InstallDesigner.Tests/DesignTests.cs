@@ -13,7 +13,7 @@ namespace InstallDesigner.Tests
     /// <summary>Designing a page in the main window: new page, toolbox, property grid, preview.</summary>
     public class DesignTests
     {
-        static readonly string[] Kinds = { "Label", "Link", "TextBox", "GroupBox", "PictureBox", "ListBox", "ComboBox", "Button",
+        internal static readonly string[] Kinds = { "Label", "Link", "TextBox", "GroupBox", "PictureBox", "ListBox", "ComboBox", "Button",
             "CheckBox", "TreeView", "DatePicker", "Panel", "ProgressBar", "RichTextBox", "RadioButton", "TrackBar" };
 
         internal static MainForm NewMainForm(DesignerPlatform platform)

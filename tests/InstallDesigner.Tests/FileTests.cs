@@ -14,9 +14,6 @@ namespace InstallDesigner.Tests
     /// <summary>Saving and opening designs, and importing InstallOptions dialogs.</summary>
     public class FileTests
     {
-        static readonly string[] Kinds = { "Label", "Link", "TextBox", "GroupBox", "PictureBox", "ListBox", "ComboBox", "Button",
-            "CheckBox", "TreeView", "DatePicker", "Panel", "ProgressBar", "RichTextBox", "RadioButton", "TrackBar" };
-
         static void Set(Control control, DesignerPlatform platform, string name, object value)
         {
             PropertyDescriptor property = DesignTests.GridProperty(control, platform, name);
@@ -36,7 +33,7 @@ namespace InstallDesigner.Tests
             Set(mainForm.Page, platform, "Font", new Font(FontFamily.GenericSansSerif, 10f, FontStyle.Bold));
             Set(mainForm.Page, platform, "Coordinates", CoordinateSystem.DialogUnits);
             int i = 0;
-            foreach (string kind in Kinds)
+            foreach (string kind in DesignTests.Kinds)
             {
                 Control control = mainForm.AddNewControl(kind, new Point(5 + i, 7 + 2 * i++));
                 control.Size = new Size(40 + i, 20 + i);
