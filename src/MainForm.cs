@@ -124,11 +124,6 @@ namespace InstallDesigner
             get { return _page; }
         }
 
-        public UndoManager UndoManager
-        {
-            get { return _undoManager; }
-        }
-
         #region Layout
 
         private void InitializeComponent()

@@ -59,11 +59,6 @@ namespace InstallDesigner {
             m_nStyle = StyleFlags.dottedLine | StyleFlags.resizeOutside;
         }
 
-        public Rectangle Rect {
-            get { return m_rect; }
-            set { m_rect = value; }
-        }
-
         /// <summary>
         /// The handles sit outside the rectangle with resizeOutside, inside it otherwise.
         /// </summary>

@@ -69,11 +69,6 @@ namespace InstallDesigner
             get { return _tabs; }
         }
 
-        public ToolBoxItem SelectedItem
-        {
-            get { return _selectedItem; }
-        }
-
         /// <summary>
         /// The tab or tool drawn at the point, or null.
         /// </summary>
