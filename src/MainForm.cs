@@ -10,7 +10,6 @@ using InstallDesigner.Properties;
 using InstallDesigner.Scripts;
 using InstallDesigner.Settings;
 using ScintillaNET;
-using VPKSoft.ScintillaLexers;
 
 namespace InstallDesigner
 {
@@ -288,10 +287,7 @@ namespace InstallDesigner
             MessageFilter.SetFrameContainer(_page);
             CheckTrial();
 
-            string configFile = Path.GetTempFileName();
-            File.WriteAllText(configFile, Resources.stylers_model);
-            ScintillaLexers.CreateLexerFromFile(_preview, platform == DesignerPlatform.Nsis ? "page.nsh" : "page.iss", configFile);
-            File.Delete(configFile);
+            ScriptEditForm.SetLexer(_preview, platform);
 
             _undoManager.ForceUndoRedraw();
             PropertyWindow.EnumerateControls(_page);
@@ -587,30 +583,36 @@ namespace InstallDesigner
             if (dx == 0 && dy == 0)
                 return;
 
-            Dictionary<Control, Rectangle> before = _selection.Where(c => c != _page).ToDictionary(c => c, c => c.Bounds);
-            foreach (Control control in before.Keys)
+            ChangeSelectionBounds(controls =>
             {
-                if (e.ShiftCtrl)
-                    control.Size = new Size(Math.Max(1, control.Width + dx), Math.Max(1, control.Height + dy));
-                else
-                    control.Location = new Point(control.Left + dx, control.Top + dy);
-            }
-            RecordBounds(before);
+                foreach (Control control in controls)
+                {
+                    if (e.ShiftCtrl)
+                        control.Size = new Size(Math.Max(1, control.Width + dx), Math.Max(1, control.Height + dy));
+                    else
+                        control.Location = new Point(control.Left + dx, control.Top + dy);
+                }
+            });
         }
 
         private void AlignSelection(ControlAlign align)
         {
-            List<Control> controls = _selection.Where(c => c != _page).ToList();
-            Dictionary<Control, Rectangle> before = controls.ToDictionary(c => c, c => c.Bounds);
-            ControlLayout.Align(controls, align);
-            RecordBounds(before);
+            ChangeSelectionBounds(controls => ControlLayout.Align(controls, align));
         }
 
         private void MakeSelectionSameSize(ControlSameSize sameSize)
         {
+            ChangeSelectionBounds(controls => ControlLayout.SameSize(controls, sameSize));
+        }
+
+        /// <summary>
+        /// Moves or resizes the selected controls, the page left out, and records what changed.
+        /// </summary>
+        private void ChangeSelectionBounds(Action<List<Control>> change)
+        {
             List<Control> controls = _selection.Where(c => c != _page).ToList();
             Dictionary<Control, Rectangle> before = controls.ToDictionary(c => c, c => c.Bounds);
-            ControlLayout.SameSize(controls, sameSize);
+            change(controls);
             RecordBounds(before);
         }
 
@@ -940,8 +942,7 @@ namespace InstallDesigner
             if (_page == null || !Save(false))
                 return false;
 
-            string compilerPath = SettingsManager.Instance.LoadString(
-                _platform == DesignerPlatform.Nsis ? SettingsPath.Nsis : SettingsPath.InnoSetup, SettingsValues.CompilerPath);
+            string compilerPath = CompilerPath();
             if (string.IsNullOrEmpty(compilerPath) || !File.Exists(compilerPath))
             {
                 MessageBox.Show(this, string.Format("The {0} compiler is not set or not found ({1}).\nSet its path in Tools > Settings.",
@@ -980,12 +981,20 @@ namespace InstallDesigner
         #endregion
 
         /// <summary>
+        /// The compiler path of the page's platform from the settings.
+        /// </summary>
+        private string CompilerPath()
+        {
+            return SettingsManager.Instance.LoadString(
+                _platform == DesignerPlatform.Nsis ? SettingsPath.Nsis : SettingsPath.InnoSetup, SettingsValues.CompilerPath);
+        }
+
+        /// <summary>
         /// The help of the page's platform: the help file beside its compiler.
         /// </summary>
         public veldaTra.Common.ChmHelpLibrary HelpLibrary()
         {
-            string compilerPath = SettingsManager.Instance.LoadString(
-                _platform == DesignerPlatform.Nsis ? SettingsPath.Nsis : SettingsPath.InnoSetup, SettingsValues.CompilerPath);
+            string compilerPath = CompilerPath();
             return new veldaTra.Common.ChmHelpLibrary(string.IsNullOrEmpty(compilerPath) ? string.Empty : Path.GetDirectoryName(compilerPath),
                 _platform == DesignerPlatform.InnoSetup);
         }

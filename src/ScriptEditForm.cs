@@ -65,13 +65,20 @@ namespace InstallDesigner
                     ? string.Format("Body of the {0} event (give the event a name to use it)", value.EventType)
                     : string.Format("Body of {0} ({1})", value.EventName, value.EventType);
 
-                string configFile = Path.GetTempFileName();
-                File.WriteAllText(configFile, Resources.stylers_model);
-                ScintillaLexers.CreateLexerFromFile(_editor, value.Platform == DesignerPlatform.Nsis ? "event.nsh" : "event.iss", configFile);
-                File.Delete(configFile);
-
+                SetLexer(_editor, value.Platform);
                 _editor.Text = value.Script ?? string.Empty;
             }
+        }
+
+        /// <summary>
+        /// Colours the editor for the platform with the style model from the resources.
+        /// </summary>
+        internal static void SetLexer(Scintilla editor, DesignerPlatform platform)
+        {
+            string configFile = Path.GetTempFileName();
+            File.WriteAllText(configFile, Resources.stylers_model);
+            ScintillaLexers.CreateLexerFromFile(editor, platform == DesignerPlatform.Nsis ? "script.nsh" : "script.iss", configFile);
+            File.Delete(configFile);
         }
     }
 }
