@@ -229,7 +229,10 @@ namespace InstallDesigner
 
         private void InitializeComponent()
         {
-            this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+            // The base size of the Windows dialog font, so the page keeps its sizes there. Mono's
+            // default font measures wider, and the page would scale itself when first shown.
+            if (!MessageFilter.IsMono)
+                this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(416, 462);
             this.Name = "ControlContainer";
             this.Text = "MyForm";

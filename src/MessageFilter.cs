@@ -15,7 +15,7 @@ namespace InstallDesigner {
 
         const int WM_PAINT = 0x000F;
 
-        static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
+        internal static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
         const int WM_KEYDOWN = 0x0100;
 
         const int VK_LEFT = 37;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using InstallDesigner.Common;
 using InstallDesigner.Controls;
 using InstallDesigner.Scripts;
+using InstallDesigner.Settings;
 using Xunit;
 
 namespace InstallDesigner.Tests
@@ -21,6 +22,16 @@ namespace InstallDesigner.Tests
             var mainForm = new MainForm(null);
             mainForm.NewPage(platform);
             ControlContainer.SnapGrid = false;
+            return mainForm;
+        }
+
+        /// <summary>A main window on the screen, as the start shows it, without the tip of the day and the update check.</summary>
+        internal static MainForm ShownMainForm()
+        {
+            SettingsManager.Instance.SaveBool(SettingsPath.General, SettingsValues.ShowTipOfTheDay, false);
+            SettingsManager.Instance.SaveBool(SettingsPath.General, SettingsValues.CheckForNewVersion, false);
+            var mainForm = new MainForm(null);
+            mainForm.Show();
             return mainForm;
         }
 

@@ -60,7 +60,7 @@ namespace InstallDesigner.Tests
             Assert.True(mainForm.SaveAs(file));
             Assert.Equal(script, File.ReadAllText(Path.ChangeExtension(file, scriptExtension)));
 
-            var reopened = new MainForm(null);
+            var reopened = DesignTests.ShownMainForm();
             Assert.True(reopened.OpenFile(file));
             Assert.Equal(names, string.Join(",", reopened.Page.Controls.Cast<Control>().Select(c => c.GetType().Name)));
             Assert.Equal(script, reopened.Page.Compile(null, true));
@@ -80,7 +80,7 @@ namespace InstallDesigner.Tests
 
             Assert.Equal(new[] { "Settings", "Field 1", "Field 2", "Field 3", "Field 4", "Field 5" }, IniImporter.SectionNames(ini));
 
-            var mainForm = new MainForm(null);
+            var mainForm = DesignTests.ShownMainForm();
             Assert.True(mainForm.ImportIni(ini));
             ControlContainer page = mainForm.Page;
             Assert.Equal(new[] { "Label1", "Text2", "CheckBox3", "Button4", "Bitmap5" }, page.Controls.Cast<Control>().Select(c => c.Name));
