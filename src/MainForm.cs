@@ -17,7 +17,7 @@ namespace InstallDesigner
     /// The main window: the toolbox on the left, the page in the middle, the property window and
     /// the change history on the right and the script preview below.
     /// </summary>
-    public partial class MainForm : Form
+    public partial class MainForm : Form, IMessageFilter
     {
         /// <summary>
         /// The one property window, read by the pages and their check lists.
@@ -66,6 +66,7 @@ namespace InstallDesigner
 
             Application.AddMessageFilter(new MessageFilter());
             MessageFilter.SetForm(this);
+            Application.AddMessageFilter(this);
 
             UiChange += e => UpdateTitle();
             UiDragDrop += e => OpenFile(e.Files[0]);
@@ -261,7 +262,6 @@ namespace InstallDesigner
             page.AfterControlCreatedEvent += control =>
             {
                 _undoManager.CreateControlWithoutHistory(control);
-                AttachControl(control);
             };
             _undoManager.CreateControlWithoutHistory(page);
             return page;
@@ -371,7 +371,6 @@ namespace InstallDesigner
         private void PutControl(Control control)
         {
             _page.Controls.Add(control);
-            AttachControl(control);
             PropertyWindow.EnumerateControls(_page);
             SelectControl(control, false);
             PageChanged();
@@ -388,16 +387,42 @@ namespace InstallDesigner
             PageChanged();
         }
 
-        private void AttachControl(Control control)
+        private const int WM_KEYFIRST = 0x0100, WM_KEYLAST = 0x0109, WM_MOUSEMOVE = 0x0200, WM_LBUTTONDOWN = 0x0201,
+            WM_LBUTTONUP = 0x0202, WM_LBUTTONDBLCLK = 0x0203, WM_RBUTTONDOWN = 0x0204, WM_MOUSELAST = 0x020E;
+
+        /// <summary>
+        /// Controls on the page are designed, never operated: no mouse or key message for one of
+        /// them, or for a part inside it, reaches it. A press selects and drags it instead, and the
+        /// page keeps the keyboard focus, so MessageFilter's keys reach the page.
+        /// </summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
         {
-            control.MouseDown += Control_MouseDown;
-            control.MouseMove += Control_MouseMove;
-            control.MouseUp += (s, e) => EndDrag();
+            Control control = _page == null ? null : Control.FromHandle(m.HWnd);
+            while (control != null && control.Parent != _page)
+                control = control.Parent;
+            bool key = m.Msg >= WM_KEYFIRST && m.Msg <= WM_KEYLAST;
+            if (control == null || !key && (m.Msg < WM_MOUSEMOVE || m.Msg > WM_MOUSELAST))
+                return false;
+
+            if (key)
+                _page.Focus();
+            else if (m.Msg == WM_LBUTTONDOWN || m.Msg == WM_LBUTTONDBLCLK || m.Msg == WM_RBUTTONDOWN)
+            {
+                Control_MouseDown(control, m.Msg == WM_RBUTTONDOWN ? MouseButtons.Right : MouseButtons.Left);
+                control.Capture = true;
+            }
+            else if (m.Msg == WM_MOUSEMOVE)
+                Drag();
+            else if (m.Msg == WM_LBUTTONUP)
+            {
+                control.Capture = false;
+                EndDrag();
+            }
+            return true;
         }
 
-        private void Control_MouseDown(object sender, MouseEventArgs e)
+        private void Control_MouseDown(Control control, MouseButtons button)
         {
-            Control control = (Control)sender;
             _page.Focus();
 
             if (ModifierKeys == Keys.Control)
@@ -409,13 +434,8 @@ namespace InstallDesigner
             if (!_selection.Contains(control))
                 SelectControl(control, false);
 
-            if (e.Button == MouseButtons.Left)
+            if (button == MouseButtons.Left)
                 BeginDrag(TrackerHit.hitMiddle, _selection.Where(c => c != _page));
-        }
-
-        private void Control_MouseMove(object sender, MouseEventArgs e)
-        {
-            Drag();
         }
 
         private void Page_MouseDown(object sender, MouseEventArgs e)
@@ -750,7 +770,7 @@ namespace InstallDesigner
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            if (e.KeyCode == Keys.Delete && _page != null && !PropertyWindow.ContainsFocus)
+            if (e.KeyCode == Keys.Delete && _page != null && (_page.ContainsFocus || _toolBox.ContainsFocus))
             {
                 DeleteSelection();
                 e.Handled = true;

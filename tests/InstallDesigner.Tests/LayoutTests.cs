@@ -1,8 +1,11 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using InstallDesigner.Controls;
 using InstallDesigner.Scripts;
+using ScintillaNET;
 using Xunit;
 
 namespace InstallDesigner.Tests
@@ -93,6 +96,46 @@ namespace InstallDesigner.Tests
             mainForm.Undo(-1);
             Assert.Equal(new Point(13, 50), labels[1].Location);
             Assert.Equal(size, labels[1].Size);
+        }
+
+        /// <summary>Posts a mouse or key message to the window, as X does under Mono, and runs the message loop.</summary>
+        static void Post(Control window, int message, int wParam, int lParam = 0)
+        {
+            Assembly forms = typeof(Control).Assembly;
+            forms.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static, null,
+                new[] { typeof(IntPtr), forms.GetType("System.Windows.Forms.Msg"), typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(null, new object[] { window.Handle, Enum.ToObject(forms.GetType("System.Windows.Forms.Msg"), message), (IntPtr)wParam, (IntPtr)lParam });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void ClicksAndKeysDesignThePageWithoutOperatingItsControlsAndThePreviewIgnoresDelete()
+        {
+            const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, VK_DELETE = 0x2E;
+            var mainForm = DesignTests.ShownMainForm();
+            mainForm.NewPage(DesignerPlatform.Nsis);
+            var checkBox = (CheckBox)mainForm.AddNewControl("CheckBox", new Point(10, 10));
+            var textBox = mainForm.AddNewControl("TextBox", new Point(10, 60));
+            mainForm.Page.Focus();
+
+            foreach (Control control in new[] { checkBox, textBox })
+            {
+                Post(control, WM_LBUTTONDOWN, 1, 5 << 16 | 5);
+                Post(control, WM_LBUTTONUP, 0, 5 << 16 | 5);
+                Post(control, WM_CHAR, 'x');
+                Assert.Same(control, MainForm.PropertyWindow.SelectedObject);
+                Assert.True(mainForm.Page.Focused);
+            }
+            Assert.False(checkBox.Checked);
+            Assert.Equal(string.Empty, textBox.Text);
+
+            var preview = mainForm.Controls.OfType<Scintilla>().Single();
+            preview.Focus();
+            Post(preview, WM_KEYDOWN, VK_DELETE);
+            Assert.Same(textBox, mainForm.Page.Controls[1]);
+            mainForm.Page.Focus();
+            Post(mainForm.Page, WM_KEYDOWN, VK_DELETE);
+            Assert.Single(mainForm.Page.Controls);
         }
     }
 }
