@@ -678,18 +678,24 @@ namespace InstallDesigner
 
         #region Undo and clipboard
 
+        // The history lists what can be undone above its separator and what can be redone below
+        // it; with nothing there the design stays unchanged.
         public void Undo(int id)
         {
-            if (_undoManager != null)
+            if (_history.Items.IndexOf(RedoSeparator) > 0)
+            {
                 _undoManager.Undo(id);
-            PageChanged();
+                PageChanged();
+            }
         }
 
         public void Redo(int id)
         {
-            if (_undoManager != null)
+            if (_history.Items.IndexOf(RedoSeparator) < _history.Items.Count - 1)
+            {
                 _undoManager.Redo(id);
-            PageChanged();
+                PageChanged();
+            }
         }
 
         private void UndoManager_AfterControlPaste(Control control)
@@ -723,19 +729,15 @@ namespace InstallDesigner
                 Redo(item.Id);
         }
 
-        // The designer's own clipboard: Mono's cannot carry a control's snapshot.
-        private IDataObject _clipboard;
-
-        private Control FirstSelectedControl()
-        {
-            return _selection.FirstOrDefault(c => c != _page);
-        }
+        // The designer's own clipboard, a snapshot for each selected control: Mono's cannot carry
+        // a control's snapshot.
+        private List<IDataObject> _clipboard;
 
         public void CopySelection()
         {
-            Control control = FirstSelectedControl();
-            if (control != null)
-                _clipboard = ControlFactory.CopyControl2Ido(control);
+            List<IDataObject> copies = _selection.Where(c => c != _page).Select(ControlFactory.CopyControl2Ido).ToList();
+            if (copies.Count > 0)
+                _clipboard = copies;
         }
 
         public void CutSelection()
@@ -753,18 +755,22 @@ namespace InstallDesigner
             }
         }
 
-        public Control Paste()
+        /// <summary>
+        /// Puts a copy of each control on the clipboard on the page, each one change in the history.
+        /// </summary>
+        public List<Control> Paste()
         {
+            var pasted = new List<Control>();
             if (_page == null || _clipboard == null)
-                return null;
+                return pasted;
 
-            Control control = ControlFactory.GetControlFromIdo(_clipboard, true, _page);
-            if (control == null)
-                return null;
-
-            PutControl(control);
-            _undoManager.CreateControl(control);
-            return control;
+            foreach (Control control in _clipboard.Select(copy => ControlFactory.GetControlFromIdo(copy, true, _page)).Where(c => c != null))
+            {
+                PutControl(control);
+                _undoManager.CreateControl(control);
+                pasted.Add(control);
+            }
+            return pasted;
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

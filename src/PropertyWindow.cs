@@ -106,6 +106,11 @@ namespace InstallDesigner
 
         public void _propertyGrid_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
         {
+            // The grid's own report takes the value from before the edit; Mono's grid reports the
+            // new value as the old one.
+            var edited = _propertyGrid.SelectedObject as DynamicTypeDescriptor;
+            if (sender == _propertyGrid && edited != null)
+                e = new PropertyValueChangedEventArgs(e.ChangedItem, edited.OldValue);
             PropertyValueChanged?.Invoke(_selectedObject, e);
 
             // A rename shows in the list at once.

@@ -167,21 +167,13 @@ namespace InstallDesigner
                 PerformChangeAction(c, Actions[lastIndex], true);
                 return c;
             }
-            for (int i = Actions.Count - 1; i >= 0; i--)
-            {
-                if (Actions[i].Id == id)
-                {
-                    // Undoing a chosen entry sets the position just before it, but only that
-                    // single entry is reverted, not the ones after it.
-                    CurrentStep = i - 1;
-                    if (CurrentStep == -1) CurrentStep = -2;
-                    System.Windows.Forms.Control cctrl = null;
-                    Controls.TryGetValue(Actions[i].ControlId, out cctrl);
-                    PerformChangeAction(cctrl, Actions[i], true);
-                    return cctrl;
-                }
-            }
-            return null;
+            // Undoing a chosen entry reverts every entry after it first, newest first, and then
+            // the entry itself.
+            UndoItem chosen = Actions.FirstOrDefault(a => a.Id == id);
+            System.Windows.Forms.Control cctrl = null;
+            while (chosen != null && GetUndoChanges().Contains(chosen))
+                cctrl = Undo();
+            return cctrl;
         }
 
         //Perform redo - next action, or exact one selected in undo/redo explorer
@@ -198,19 +190,13 @@ namespace InstallDesigner
                 PerformChangeAction(c, Actions[CurrentStep], false);
                 return c;
             }
-            for (int i = Actions.Count - 1; i >= 0; i--)
-            {
-                if (Actions[i].Id == id)
-                {
-                    // Redoing a chosen entry applies only that entry and moves the position to it.
-                    CurrentStep = i;
-                    System.Windows.Forms.Control cctrl = null;
-                    Controls.TryGetValue(Actions[i].ControlId, out cctrl);
-                    PerformChangeAction(cctrl, Actions[i], false);
-                    return cctrl;
-                }
-            }
-            return null;
+            // Redoing a chosen entry applies every undone entry before it first, oldest first,
+            // and then the entry itself.
+            UndoItem chosen = Actions.FirstOrDefault(a => a.Id == id);
+            System.Windows.Forms.Control cctrl = null;
+            while (chosen != null && GetRedoChanges().Contains(chosen))
+                cctrl = Redo();
+            return cctrl;
         }
 
         private void PerformChangeAction(System.Windows.Forms.Control control, UndoItem change, bool isUndo)

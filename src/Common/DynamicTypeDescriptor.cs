@@ -29,6 +29,9 @@ namespace InstallDesigner
 
         public object Component { get; private set; }
 
+        /// <summary>The value that the last edit of one of its properties replaced.</summary>
+        public object OldValue { get; private set; }
+
         /// <summary>The properties left, bound to Component.</summary>
         public PropertyDescriptorCollection Properties
         {
@@ -115,6 +118,7 @@ namespace InstallDesigner
             public override void ResetValue(object component) { }
             public override void SetValue(object component, object value)
             {
+                _owner.OldValue = _original.GetValue(_owner.Component);
                 _original.SetValue(_owner.Component, value);
                 OnValueChanged(_owner, EventArgs.Empty);
             }

@@ -11,17 +11,14 @@ namespace InstallDesigner.Tests
     /// <summary>Undo and redo with their history; cut, copy, paste and delete.</summary>
     public class UndoTests
     {
-        /// <summary>What the property grid reports after an edit.</summary>
-        class GridEdit : GridItem
+        /// <summary>Edits a property of the selected object in the grid as the user does: Mono's grid entry takes the new value.</summary>
+        static void EditInGrid(string name, object value)
         {
-            public GridEdit(PropertyDescriptor descriptor, object value) { PropertyDescriptor = descriptor; Value = value; }
-            public override GridItemCollection GridItems { get { return null; } }
-            public override GridItemType GridItemType { get { return GridItemType.Property; } }
-            public override string Label { get { return PropertyDescriptor.DisplayName; } }
-            public override GridItem Parent { get { return null; } }
-            public override PropertyDescriptor PropertyDescriptor { get; }
-            public override object Value { get; }
-            public override bool Select() { return false; }
+            GridItem root = MainForm.PropertyWindow.Controls.OfType<PropertyGrid>().Single().SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            GridItem item = root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).Single(i => i.PropertyDescriptor.Name == name);
+            item.GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(item, new[] { value, null });
         }
 
         [Fact]
@@ -41,9 +38,7 @@ namespace InstallDesigner.Tests
             scripts.Add(page.Compile(null, false));
 
             mainForm.SelectControl(button, false);
-            PropertyDescriptor name = DesignTests.GridProperty(button, DesignerPlatform.Nsis, "Script_Name");
-            name.SetValue(null, "btnNext");
-            MainForm.PropertyWindow._propertyGrid_PropertyValueChanged(null, new PropertyValueChangedEventArgs(new GridEdit(name, "btnNext"), "Button1"));
+            EditInGrid("Script_Name", "btnNext");
             scripts.Add(page.Compile(null, false));
 
             mainForm.SelectControl(label, false);
@@ -79,26 +74,63 @@ namespace InstallDesigner.Tests
             return script.Split('\n').OrderBy(l => l).ToArray();
         }
 
-        static string[] HistoryEntries(MainForm mainForm)
+        static UndoItem[] HistoryItems(MainForm mainForm)
         {
             var history = (ListBox)mainForm.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<ListBox>()).Single();
-            return history.Items.OfType<UndoItem>().Select(i => i.ToString()).ToArray();
+            return history.Items.OfType<UndoItem>().ToArray();
+        }
+
+        static string[] HistoryEntries(MainForm mainForm)
+        {
+            return HistoryItems(mainForm).Select(i => i.ToString()).ToArray();
         }
 
         [Fact]
-        public void PastedCopiesAreNamedAfterTheOriginalAndCutTakesItOff()
+        public void UndoAndRedoOfAChosenEntryTakeEveryEntryBetweenAndAnEmptyHistoryChangesNothing()
+        {
+            var mainForm = DesignTests.NewMainForm(DesignerPlatform.Nsis);
+            string title = mainForm.Text;
+            mainForm.Undo(-1);
+            mainForm.Redo(-1);
+            Assert.Equal(title, mainForm.Text);
+
+            var scripts = new System.Collections.Generic.List<string>();
+            mainForm.AddNewControl("Label", new Point(10, 10));
+            scripts.Add(mainForm.Page.Compile(null, false));
+            mainForm.AddNewControl("Button", new Point(10, 50));
+            mainForm.Page.SetKeyDown(KeyEvent.Right, false);
+            mainForm.Page.SetKeyDown(KeyEvent.Down, true);
+            mainForm.AddNewControl("Link", new Point(10, 90));
+            scripts.Add(mainForm.Page.Compile(null, false));
+
+            UndoItem[] history = HistoryItems(mainForm);
+            mainForm.Undo(history[3].Id);
+            Assert.Equal(Lines(scripts[0]), Lines(mainForm.Page.Compile(null, false)));
+            mainForm.Redo(history[0].Id);
+            Assert.Equal(Lines(scripts[1]), Lines(mainForm.Page.Compile(null, false)));
+            Assert.Equal(history, HistoryItems(mainForm));
+        }
+
+        [Fact]
+        public void CopyCutAndPasteTakeTheWholeSelectionAndNameCopiesAfterTheOriginals()
         {
             var mainForm = DesignTests.NewMainForm(DesignerPlatform.InnoSetup);
-            Control label = mainForm.AddNewControl("Link", new Point(10, 10));
+            Control[] originals = { mainForm.AddNewControl("Link", new Point(10, 10)), mainForm.AddNewControl("Label", new Point(10, 40)),
+                mainForm.AddNewControl("Button", new Point(10, 70)) };
+            mainForm.SelectControl(originals[0], true);
+            mainForm.SelectControl(originals[1], true);
 
             mainForm.CopySelection();
-            Assert.Equal("Link1Copy", mainForm.Paste().Name);
-            Assert.Equal("Link1Copy2", mainForm.Paste().Name);
+            Assert.Equal(new[] { "Button1Copy", "Link1Copy", "Label1Copy" }, mainForm.Paste().Select(c => c.Name));
+            Assert.Equal(new[] { "● Created control: 'Label1Copy'", "● Created control: 'Link1Copy'", "● Created control: 'Button1Copy'" },
+                HistoryEntries(mainForm).Take(3));
+            Assert.Equal(new[] { "Button1Copy2", "Link1Copy2", "Label1Copy2" }, mainForm.Paste().Select(c => c.Name));
 
-            mainForm.SelectControl(label, false);
+            foreach (Control original in originals)
+                mainForm.SelectControl(original, original != originals[0]);
             mainForm.CutSelection();
-            Assert.Equal(new[] { "Link1Copy", "Link1Copy2" }, mainForm.Page.Controls.Cast<Control>().Select(c => c.Name));
-            Assert.Equal("Link1Copy3", mainForm.Paste().Name);
+            Assert.Equal(6, mainForm.Page.Controls.Count);
+            Assert.Equal(new[] { "Link1Copy3", "Label1Copy3", "Button1Copy3" }, mainForm.Paste().Select(c => c.Name));
         }
     }
 }
