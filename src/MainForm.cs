@@ -908,6 +908,7 @@ namespace InstallDesigner
             _fileName = fileName;
             AddRecentFile(fileName);
             SetChanged(false);
+            UpdateTitle();
             return true;
         }
 

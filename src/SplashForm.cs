@@ -53,7 +53,9 @@ namespace InstallDesigner
             _instance = new System.Threading.Mutex(true, "unSigned.Install.Designer.Instance", out first);
             if (!first && !SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.AllowMultiOpen))
             {
-                PayloadCommunicator.NamedPipeClientSendOptions(new NamedPipeXmlPayload { CommandLineArguments = _fileName });
+                // The running window has its own working folder, so it gets the full path.
+                PayloadCommunicator.NamedPipeClientSendOptions(new NamedPipeXmlPayload
+                    { CommandLineArguments = _fileName == null ? null : System.IO.Path.GetFullPath(_fileName) });
                 Close();
                 return;
             }

@@ -218,6 +218,8 @@ namespace InstallDesigner
       {
         try
         {
+          // A new download starts with no cancel pending.
+          this.mCancelPending = false;
           this.mProgressDialog.ShowProgressDialog();
           this.mProgressDialog.SetTitle("Install Designer - Downloader", "Downloading latest version...");
           this.mProgressDialog.OnCancelHandler +=

@@ -64,6 +64,12 @@ namespace InstallDesigner.Tests
             Assert.True(reopened.OpenFile(file));
             Assert.Equal(names, string.Join(",", reopened.Page.Controls.Cast<Control>().Select(c => c.GetType().Name)));
             Assert.Equal(script, reopened.Page.Compile(null, true));
+
+            // Saved as another file with no changes: the same script, and the title names that file.
+            string again = Path.Combine(Path.GetTempPath(), "roundtrip" + platform + "Again.json");
+            Assert.True(reopened.SaveAs(again));
+            Assert.Equal(script, File.ReadAllText(Path.ChangeExtension(again, scriptExtension)));
+            Assert.StartsWith(Path.GetFileName(again) + " - ", reopened.Text);
         }
 
         [Fact]

@@ -1,13 +1,18 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
 
 namespace InstallDesigner.Tests
 {
-    /// <summary>The update check's reading of version.xml and its message, and the tip of the day.</summary>
+    /// <summary>The update check's reading of version.xml and its message, the download, and the tip of the day.</summary>
     public class UpdateTests
     {
         const string VersionXml = @"<appinfo>
@@ -45,6 +50,80 @@ namespace InstallDesigner.Tests
                 Call(updater, "ReplaceVIVariables", product, product.text));
             typeof(ApplicationUpdater).GetField("nsisVersion", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(updater, new Version(3, 8));
             Assert.Equal("NSIS 3.10 (you have 3.8)", Call(updater, "ReplaceVariables", false, "%NSIS_", nsis, nsis.text));
+        }
+
+        /// <summary>The controls of the kind that the program's open windows (not pages) hold.</summary>
+        static T[] Shown<T>() where T : Control
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().ToArray().Where(f => f.TopLevel).SelectMany(f => f.Controls.OfType<T>()).ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                // A window opened or closed on its own thread meanwhile.
+                return new T[0];
+            }
+        }
+
+        static bool WaitUntil(Func<bool> condition)
+        {
+            for (int wait = 0; wait < 200; wait++, Thread.Sleep(50))
+                if (condition())
+                    return true;
+            return false;
+        }
+
+        /// <summary>Clicks the button of the program's box or dialog, as the user does.</summary>
+        static void Press(string text)
+        {
+            Button button = null;
+            Assert.True(WaitUntil(() => (button = Shown<Button>().FirstOrDefault(b => b.Text == text && b.Enabled)) != null));
+            button.Invoke(new Action(button.PerformClick));
+        }
+
+        [Fact]
+        public void YesDownloadsTheNewSetupWithProgressAgainAfterACancelledDownload()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+                root = Path.GetDirectoryName(root);
+            var server = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --port {1} --size-mb 8",
+                Path.Combine(root, "stubs/update-server/server.py"), port)) { UseShellExecute = false });
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            try
+            {
+                WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
+                // The download's events run on the program's main thread, which a test has not: here they run on the pool.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                Assert.True(WaitUntil(() =>
+                {
+                    try { new TcpClient("127.0.0.1", port).Close(); return true; }
+                    catch (SocketException) { return false; }
+                }));
+                var updater = new ApplicationUpdater(OnlineInfo.coOnlinePath + OnlineInfo.coXmlVersion, new Version(VersionInfo.assemblyVersion));
+
+                // A download that the user cancels, then another that shows its progress as well.
+                for (int download = 0; download < 2; download++)
+                {
+                    updater.CheckForUpdate(true);
+                    Press("Yes");
+                    Assert.True(WaitUntil(() => Shown<ProgressBar>().Any(p => p.Value > 0) && Shown<Label>().Any(l => l.Text.EndsWith(" MB's / 8.00 MB's"))));
+                    Press("&Cancel");
+                    Assert.True(WaitUntil(() => Shown<Label>().Any(l => l.Text == "Download canceled by user!")));
+                    Assert.True(WaitUntil(() => Shown<ProgressBar>().Length == 0));
+                }
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+                WindowsFormsSynchronizationContext.AutoInstall = true;
+                server.Kill();
+            }
         }
 
         [Fact]
