@@ -259,10 +259,7 @@ namespace InstallDesigner
             _undoManager.AfterPerformChangeActionEvent += UndoManager_AfterPerformChange;
 
             ControlContainer page = new ControlContainer(_controlCounter.GetNextName("Page"), platform);
-            page.AfterControlCreatedEvent += control =>
-            {
-                _undoManager.CreateControlWithoutHistory(control);
-            };
+            page.AfterControlCreatedEvent += control => _undoManager.CreateControlWithoutHistory(control);
             _undoManager.CreateControlWithoutHistory(page);
             return page;
         }
@@ -397,11 +394,13 @@ namespace InstallDesigner
         /// </summary>
         bool IMessageFilter.PreFilterMessage(ref Message m)
         {
-            Control control = _page == null ? null : Control.FromHandle(m.HWnd);
+            bool key = m.Msg >= WM_KEYFIRST && m.Msg <= WM_KEYLAST;
+            if (_page == null || !key && (m.Msg < WM_MOUSEMOVE || m.Msg > WM_MOUSELAST))
+                return false;
+            Control control = Control.FromHandle(m.HWnd);
             while (control != null && control.Parent != _page)
                 control = control.Parent;
-            bool key = m.Msg >= WM_KEYFIRST && m.Msg <= WM_KEYLAST;
-            if (control == null || !key && (m.Msg < WM_MOUSEMOVE || m.Msg > WM_MOUSELAST))
+            if (control == null)
                 return false;
 
             if (key)

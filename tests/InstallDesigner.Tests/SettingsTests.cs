@@ -15,13 +15,20 @@ namespace InstallDesigner.Tests
     {
         const string SettingsKey = @"SOFTWARE\unSigned\Install Designer\Settings";
 
+        /// <summary>The checkout's folder, the one that holds stubs/.</summary>
+        internal static string Root()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+                root = Path.GetDirectoryName(root);
+            return root;
+        }
+
         /// <summary>Runs the installer stand-in for the program's folder, as the README's start does.</summary>
         internal static void Install()
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
-            string root = folder;
-            while (!Directory.Exists(Path.Combine(root, "stubs")))
-                root = Path.GetDirectoryName(root);
+            string root = Root();
             var installer = Process.Start(new ProcessStartInfo("mono",
                 string.Format("\"{0}\" \"{1}\"", Path.Combine(root, "stubs/Installer/bin/Debug/net48/Installer.exe"), folder))
                 { UseShellExecute = false });

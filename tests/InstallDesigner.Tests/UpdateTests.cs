@@ -89,11 +89,8 @@ namespace InstallDesigner.Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs")))
-                root = Path.GetDirectoryName(root);
             var server = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --port {1} --size-mb 8",
-                Path.Combine(root, "stubs/update-server/server.py"), port)) { UseShellExecute = false });
+                Path.Combine(SettingsTests.Root(), "stubs/update-server/server.py"), port)) { UseShellExecute = false });
             IWebProxy proxy = WebRequest.DefaultWebProxy;
             try
             {
