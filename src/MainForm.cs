@@ -337,6 +337,7 @@ namespace InstallDesigner
                 return;
 
             AddNewControl(kind, _page.PointToClient(new Point(e.X, e.Y)));
+            _page.Focus();
         }
 
         /// <summary>
@@ -384,13 +385,14 @@ namespace InstallDesigner
             PageChanged();
         }
 
-        private const int WM_KEYFIRST = 0x0100, WM_KEYLAST = 0x0109, WM_MOUSEMOVE = 0x0200, WM_LBUTTONDOWN = 0x0201,
-            WM_LBUTTONUP = 0x0202, WM_LBUTTONDBLCLK = 0x0203, WM_RBUTTONDOWN = 0x0204, WM_MOUSELAST = 0x020E;
+        private const int WM_KEYFIRST = 0x0100, WM_KEYDOWN = 0x0100, WM_KEYLAST = 0x0109, WM_MOUSEMOVE = 0x0200,
+            WM_LBUTTONDOWN = 0x0201, WM_LBUTTONUP = 0x0202, WM_LBUTTONDBLCLK = 0x0203, WM_RBUTTONDOWN = 0x0204, WM_MOUSELAST = 0x020E;
 
         /// <summary>
         /// Controls on the page are designed, never operated: no mouse or key message for one of
-        /// them, or for a part inside it, reaches it. A press selects and drags it instead, and the
-        /// page keeps the keyboard focus, so MessageFilter's keys reach the page.
+        /// them, or for a part inside it, reaches it. A press selects and drags it instead, and a
+        /// key works as if the page had it: MessageFilter's keys, then the menu's shortcuts, then
+        /// this window's key preview.
         /// </summary>
         bool IMessageFilter.PreFilterMessage(ref Message m)
         {
@@ -404,7 +406,11 @@ namespace InstallDesigner
                 return false;
 
             if (key)
-                _page.Focus();
+            {
+                m.HWnd = _page.Handle;
+                if (!new MessageFilter().PreFilterMessage(ref m) && !(m.Msg == WM_KEYDOWN && ProcessCmdKey(ref m, (Keys)m.WParam.ToInt32() | ModifierKeys)))
+                    ProcessKeyPreview(ref m);
+            }
             else if (m.Msg == WM_LBUTTONDOWN || m.Msg == WM_LBUTTONDBLCLK || m.Msg == WM_RBUTTONDOWN)
             {
                 Control_MouseDown(control, m.Msg == WM_RBUTTONDOWN ? MouseButtons.Right : MouseButtons.Left);

@@ -111,12 +111,14 @@ namespace InstallDesigner.Tests
         [Fact]
         public void ClicksAndKeysDesignThePageWithoutOperatingItsControlsAndThePreviewIgnoresDelete()
         {
-            const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, VK_DELETE = 0x2E;
+            const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, VK_DELETE = 0x2E, VK_RIGHT = 0x27;
             var mainForm = DesignTests.ShownMainForm();
             mainForm.NewPage(DesignerPlatform.Nsis);
             var checkBox = (CheckBox)mainForm.AddNewControl("CheckBox", new Point(10, 10));
             var textBox = mainForm.AddNewControl("TextBox", new Point(10, 60));
-            mainForm.Page.Focus();
+            // X sends the keys to the control on the page that holds the focus.
+            Post(textBox, WM_KEYDOWN, VK_RIGHT);
+            Assert.Equal(new Point(11, 60), textBox.Location);
 
             foreach (Control control in new[] { checkBox, textBox })
             {
@@ -133,8 +135,8 @@ namespace InstallDesigner.Tests
             preview.Focus();
             Post(preview, WM_KEYDOWN, VK_DELETE);
             Assert.Same(textBox, mainForm.Page.Controls[1]);
-            mainForm.Page.Focus();
-            Post(mainForm.Page, WM_KEYDOWN, VK_DELETE);
+            textBox.Focus();
+            Post(textBox, WM_KEYDOWN, VK_DELETE);
             Assert.Single(mainForm.Page.Controls);
         }
     }
