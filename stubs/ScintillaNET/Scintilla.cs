@@ -63,6 +63,16 @@ namespace ScintillaNET
             Margins = new MarginCollection();
         }
 
+        /// <summary>
+        /// Mono's RichTextBox fails when its text is replaced while it has the focus, a selection
+        /// and a scrolled view, so the selection goes first.
+        /// </summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set { Select(0, 0); base.Text = value; }
+        }
+
         public new LineCollection Lines { get; private set; }
 
         public MarginCollection Margins { get; private set; }

@@ -109,7 +109,7 @@ namespace InstallDesigner.Tests
         }
 
         [Fact]
-        public void ClicksAndKeysDesignThePageWithoutOperatingItsControlsAndThePreviewIgnoresDelete()
+        public void ClicksAndKeysDesignThePageWithoutOperatingItsControlsAndThePreviewIgnoresDeleteAndTakesANewScriptOverASelection()
         {
             const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, VK_DELETE = 0x2E, VK_RIGHT = 0x27;
             var mainForm = DesignTests.ShownMainForm();
@@ -135,6 +135,10 @@ namespace InstallDesigner.Tests
             preview.Focus();
             Post(preview, WM_KEYDOWN, VK_DELETE);
             Assert.Same(textBox, mainForm.Page.Controls[1]);
+            preview.Select(preview.TextLength - 20, 20);
+            preview.ScrollToCaret();
+            mainForm.Undo(-1);
+            Assert.Contains("${NSD_CreateText} 10 60", preview.Text);
             textBox.Focus();
             Post(textBox, WM_KEYDOWN, VK_DELETE);
             Assert.Single(mainForm.Page.Controls);
