@@ -341,12 +341,15 @@ namespace InstallDesigner
         }
 
         /// <summary>
-        /// Puts a new control of the kind on the page at the point, with the page's defaults, and
-        /// selects it.
+        /// Puts a new control of the kind on the page at the point, with the page's defaults and a
+        /// name that no control on the page has, and selects it.
         /// </summary>
         public Control AddNewControl(string kind, Point location)
         {
-            Control control = ControlFactory.CreateControl(kind, string.Empty, _controlCounter.GetNextName(kind));
+            string name = _controlCounter.GetNextName(kind);
+            while (_page.Controls.OfType<IScriptName>().Any(c => c.GetScriptName() == name))
+                name = _controlCounter.GetNextName(kind);
+            Control control = ControlFactory.CreateControl(kind, string.Empty, name);
             if (control == null)
                 return null;
 

@@ -70,6 +70,9 @@ namespace InstallDesigner.Tests
             Assert.True(reopened.SaveAs(again));
             Assert.Equal(script, File.ReadAllText(Path.ChangeExtension(again, scriptExtension)));
             Assert.StartsWith(Path.GetFileName(again) + " - ", reopened.Text);
+
+            // A control added to the opened page takes the next name that no control there has.
+            Assert.Equal("Label2", ((IScriptName)reopened.AddNewControl("Label", Point.Empty)).GetScriptName());
         }
 
         [Fact]
