@@ -244,6 +244,9 @@ namespace InstallDesigner.Scripts
                 PropertyInfo[] props = selectedObject.GetType().GetProperties();
                 foreach (PropertyInfo prop in props)
                     {
+                    // A base class's property that the control hides with its own is left out.
+                    if (props.Any(other => other.Name == prop.Name && other.DeclaringType.IsSubclassOf(prop.DeclaringType)))
+                        continue;
                     // Matches by exact property name, so a ScriptPr with no same-named public
                     // property on the control is never returned.
                     ScriptPr foundProperty = scriptProperties.Find(x => x.Name == prop.Name);

@@ -64,6 +64,12 @@ namespace InstallDesigner.Tests
             Assert.True(reopened.OpenFile(file));
             Assert.Equal(names, string.Join(",", reopened.Page.Controls.Cast<Control>().Select(c => c.GetType().Name)));
             Assert.Equal(script, reopened.Page.Compile(null, true));
+            Assert.All(reopened.Page.Controls.Cast<Control>(), control =>
+            {
+                var list = DesignTests.GridProperty(control, platform, listName);
+                if (list != null && list.PropertyType == typeof(GridCheckBoxList))
+                    Assert.Contains(true, ((Dictionary<string, bool>)((GridCheckBoxList)list.GetValue(null)).Values).Values);
+            });
 
             // Saved as another file with no changes: the same script, and the title names that file.
             string again = Path.Combine(Path.GetTempPath(), "roundtrip" + platform + "Again.json");
