@@ -251,8 +251,12 @@ namespace InstallDesigner
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                if (withResult == true)
+                {
+                    MessageBox.Show(exception.Message, "Install Designer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
 
             //==========

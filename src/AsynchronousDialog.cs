@@ -86,7 +86,8 @@ namespace InstallDesigner
         }
 
         /// <summary>
-        /// Shows the closing message and closes the dialog after the given time.
+        /// Shows the closing message and closes the dialog after the given time, or once a message
+        /// box of the program no longer keeps it disabled (Mono disables it, and then ignores Close).
         /// </summary>
         public void CloseDialog(string message, int milliseconds)
         {
@@ -97,6 +98,8 @@ namespace InstallDesigner
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = Math.Max(1, milliseconds) };
                 timer.Tick += (sender, e) =>
                 {
+                    if (!_form.Enabled)
+                        return;
                     timer.Stop();
                     _form.Close();
                 };

@@ -98,9 +98,9 @@ namespace InstallDesigner
       }
     }
 
-    public static void NamedPipeClientSendOptions(NamedPipeXmlPayload namedPipePayload)
+    public static bool NamedPipeClientSendOptions(NamedPipeXmlPayload namedPipePayload)
     {
-      // named pipe client for sending the file from another instance
+      // named pipe client for sending the file from another instance; false when it is not sent
       try
       {
         using (var namedPipeClientStream = new NamedPipeClientStream(".", PayloadCommunicator.PipeName,
@@ -110,10 +110,12 @@ namespace InstallDesigner
           var namedPipeXmlSerializer = new XmlSerializer(typeof(NamedPipeXmlPayload));
           namedPipeXmlSerializer.Serialize(namedPipeClientStream, namedPipePayload);
         }
+        return true;
       }
       catch (Exception exception)
       {
         System.Diagnostics.Debug.WriteLine("PayloadCommunicator: exception: " + exception.Message);
+        return false;
       }
     }
   }

@@ -51,11 +51,12 @@ namespace InstallDesigner
 
             bool first;
             _instance = new System.Threading.Mutex(true, "unSigned.Install.Designer.Instance", out first);
-            if (!first && !SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.AllowMultiOpen))
+            // The running window has its own working folder, so it gets the full path. A file that
+            // cannot be handed over opens in a window of this start.
+            if (!first && !SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.AllowMultiOpen)
+                && PayloadCommunicator.NamedPipeClientSendOptions(new NamedPipeXmlPayload
+                    { CommandLineArguments = _fileName == null ? null : System.IO.Path.GetFullPath(_fileName) }))
             {
-                // The running window has its own working folder, so it gets the full path.
-                PayloadCommunicator.NamedPipeClientSendOptions(new NamedPipeXmlPayload
-                    { CommandLineArguments = _fileName == null ? null : System.IO.Path.GetFullPath(_fileName) });
                 Close();
                 return;
             }

@@ -222,9 +222,14 @@ namespace InstallDesigner
           this.mCancelPending = false;
           this.mProgressDialog.ShowProgressDialog();
           this.mProgressDialog.SetTitle("Install Designer - Downloader", "Downloading latest version...");
+          this.mProgressDialog.OnCancelHandler -= this.MProgressDialog_OnCancelHandler;
           this.mProgressDialog.OnCancelHandler +=
             new AsynchronousDialog.CancelDelegate(this.MProgressDialog_OnCancelHandler);
 
+          if (this.mWebClient != null)
+          {
+            this.mWebClient.Dispose();
+          }
           mWebClient = new System.Net.WebClient();
           mWebClient.DownloadFileCompleted +=
             new System.ComponentModel.AsyncCompletedEventHandler(this.DownloadCompleted);
@@ -296,8 +301,10 @@ namespace InstallDesigner
         string exeFilePath = System.IO.Path.GetTempPath() + "id-setup-latest.exe";
         Process.Start(exeFilePath);
       }
-      catch (Exception)
+      catch (Exception exception)
       {
+        MessageBox.Show("Error while launching the setup:\r\n" + exception.Message, @"Install Designer",
+          MessageBoxButtons.OK, MessageBoxIcon.Error);
       }
     }
 

@@ -29,7 +29,7 @@ namespace InstallDesigner.Settings
             this.treeViewPages.Name = "treeViewPages";
             this.treeViewPages.Size = new System.Drawing.Size(172, 317);
             this.treeViewPages.TabIndex = 5;
-            this.treeViewPages.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewPages_AfterSelect);
+            this.treeViewPages.BeforeSelect += new System.Windows.Forms.TreeViewCancelEventHandler(this.treeViewPages_BeforeSelect);
             this.treeViewPages.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeViewPages_NodeMouseClick);
             this.treeViewPages.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeViewPages_NodeMouseDoubleClick);
             // 

@@ -137,7 +137,7 @@ namespace InstallDesigner.Settings
 
         /// <summary>
         /// SelectedNode is taken as the page being left and e.Node as the target; Cancel leaves the
-        /// panel as it is.
+        /// panel as it is and puts the selection back on its node.
         /// </summary>
         private void treeViewPages_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
@@ -156,7 +156,10 @@ namespace InstallDesigner.Settings
                         MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation))
                     {
                         case DialogResult.Cancel:
-                            // stay on the current page
+                            // stay on the current page, and on its node once the click or key has
+                            // moved the selection
+                            TreeNode currentNode = this.treeViewPages.SelectedNode;
+                            this.BeginInvoke(new MethodInvoker(() => this.treeViewPages.SelectedNode = currentNode));
                             break;
                         // Save before swapping, since ShowPage removes the old page from the
                         // panel.
@@ -221,9 +224,9 @@ namespace InstallDesigner.Settings
 
         /// <summary>
         /// Mouse selections already go through NodeMouseClick, so only keyboard moves are
-        /// forwarded, with a synthetic left click.
+        /// forwarded, with a synthetic left click, before the selection leaves the shown page.
         /// </summary>
-        private void treeViewPages_AfterSelect(object sender, TreeViewEventArgs e)
+        private void treeViewPages_BeforeSelect(object sender, TreeViewCancelEventArgs e)
         {
             // this will catch keyboard events
             if(e.Action == TreeViewAction.ByKeyboard)

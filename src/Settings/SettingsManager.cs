@@ -422,9 +422,9 @@ namespace InstallDesigner.Settings
                 {
                     path = rk.GetValue("Path").ToString();
                     path += @"\";
-                    // Collapses the doubled separator if the stored path already ended in one,
-                    // e.g. "C:\App\" + "\" becomes "C:\App\".
-                    path = path.Replace(@"\\", @"\");
+                    // Drops the doubled separator if the stored path already ended in one, e.g.
+                    // "C:\App\" + "\" becomes "C:\App\"; a share's leading "\\" stays.
+                    path = path.TrimEnd('\\') + @"\";
                 }
             }
             catch (Exception)

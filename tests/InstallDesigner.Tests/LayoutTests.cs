@@ -99,7 +99,7 @@ namespace InstallDesigner.Tests
         }
 
         /// <summary>Posts a mouse or key message to the window, as X does under Mono, and runs the message loop.</summary>
-        static void Post(Control window, int message, int wParam, int lParam = 0)
+        internal static void Post(Control window, int message, int wParam, int lParam = 0)
         {
             Assembly forms = typeof(Control).Assembly;
             forms.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static, null,

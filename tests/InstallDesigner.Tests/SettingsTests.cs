@@ -101,6 +101,54 @@ namespace InstallDesigner.Tests
         }
 
         [Fact]
+        public void LeavingAnEditedPageByClickOrByKeyAsksForThatPageAndCancelStaysOnIt()
+        {
+            const int WM_KEYDOWN = 0x100, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202, VK_DOWN = 0x28;
+            Install();
+            try
+            {
+                using (var settingsForm = new SettingsForm())
+                {
+                    settingsForm.Show();
+                    Application.DoEvents();
+                    var tree = (TreeView)Private(settingsForm, "treeViewPages");
+                    var panel = (Panel)Private(settingsForm, "panelSettings");
+                    var general = (PageGeneral)panel.Controls[0];
+                    tree.Focus();
+                    tree.SelectedNode = tree.Nodes[0];
+                    ((CheckBox)Private(general, "checkBoxSnapGrid")).Checked = true;
+
+                    // A click on About..., answered Cancel: the page and its node stay.
+                    var answer = System.Threading.Tasks.Task.Run(() => UpdateTests.Press("Cancel"));
+                    var about = tree.Nodes[2].Bounds;
+                    LayoutTests.Post(tree, WM_LBUTTONDOWN, 1, (about.Y + 2) << 16 | (about.X + 2));
+                    LayoutTests.Post(tree, WM_LBUTTONUP, 0, (about.Y + 2) << 16 | (about.X + 2));
+                    answer.Wait();
+                    Application.DoEvents();
+                    Assert.Same(general, panel.Controls[0]);
+                    Assert.Same(tree.Nodes[0], tree.SelectedNode);
+
+                    // Down, answered Yes: the edited page is saved and the next one shown.
+                    answer = System.Threading.Tasks.Task.Run(() => UpdateTests.Press("Yes"));
+                    LayoutTests.Post(tree, WM_KEYDOWN, VK_DOWN);
+                    answer.Wait();
+                    Assert.IsType<PageBlank>(panel.Controls[0]);
+                    Assert.True(SettingsManager.Instance.LoadBool(SettingsPath.General, SettingsValues.SnapToGrid));
+                }
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(SettingsKey, false);
+                Install();
+            }
+        }
+
+        static object Private(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        [Fact]
         public void TheLicenceLibraryStandInRefusesEverything()
         {
             Install();

@@ -75,7 +75,7 @@ namespace InstallDesigner.Tests
         }
 
         /// <summary>Clicks the button of the program's box or dialog, as the user does.</summary>
-        static void Press(string text)
+        internal static void Press(string text)
         {
             Button button = null;
             Assert.True(WaitUntil(() => (button = Shown<Button>().FirstOrDefault(b => b.Text == text && b.Enabled)) != null));
