@@ -102,7 +102,7 @@ namespace InstallDesigner
 
         /// <summary>
         /// Loads the file and applies highlighting chosen for its path, using style definitions
-        /// written from resources to a new temporary file on each call.
+        /// written from resources to a temporary file for the call.
         /// </summary>
         public void OpenFile(string filePath)
         {
@@ -114,6 +114,7 @@ namespace InstallDesigner
 
             // Load, creating the lexer from the user defined language definition..
             ScintillaLexers.CreateLexerFromFile(_editor, filePath, configFile);
+            File.Delete(configFile);
         }
 
 

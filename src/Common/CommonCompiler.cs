@@ -211,12 +211,13 @@ namespace InstallDesigner.Common
                 return process.ExitCode == 0;
             }
 
-            catch (Exception)
+            catch (Exception exception)
             {
-                // On an exception, ErrorText, ErrorLine and LogFile stay at their defaults.
+                // On an exception, ErrorText tells why; ErrorLine and LogFile stay at their defaults.
                 compileResults = new CompileResults();
                 compileResults.Success = false;
                 compileResults.DesignerPlatform = compileDetails.DesignerPlatform;
+                compileResults.ErrorText = exception.Message;
             }
 
             return false;
@@ -394,8 +395,9 @@ namespace InstallDesigner.Common
             if (_innoSetupOutput != null)
             {
                 // A null Data marks the end of a stream; it is stored as an empty line, so both
-                // end markers add blank entries.
-                _innoSetupOutput.Add((e.Data == null) ? string.Empty : e.Data);
+                // end markers add blank entries. The two streams come on two threads.
+                lock (_innoSetupOutput)
+                    _innoSetupOutput.Add((e.Data == null) ? string.Empty : e.Data);
             }
         }
 
@@ -407,7 +409,8 @@ namespace InstallDesigner.Common
         {
             if (_innoSetupOutput != null)
             {
-                _innoSetupOutput.Add((e.Data == null) ? string.Empty : e.Data);
+                lock (_innoSetupOutput)
+                    _innoSetupOutput.Add((e.Data == null) ? string.Empty : e.Data);
             }
         }
 

@@ -283,7 +283,7 @@ namespace InstallDesigner.Common
 			// StartPagePr is read without a null check, so the form list must contain it. Its enum
 			// name is written as the page to place the new page after.
 			_script.Add(string.Format("	{0} := CreateCustomPage({1}, '{2}', '{3}');", FormName, ((StartPage)(GetScriptPr<StartPagePr>(_formScriptPrs).Value)).ToString(),
-				GetDef(_formScriptPrs, "Title"), GetDef(_formScriptPrs, "Subtitle")));
+				GetDef(_formScriptPrs, "Title").Replace("'", "''"), GetDef(_formScriptPrs, "Subtitle").Replace("'", "''")));
 			
 			// On any valid Events -> PageSetter
 			OnBackButtonClickEv stbEv = GetScriptPrName<OnBackButtonClickEv>(_formScriptPrs, "OnBackButtonClick");
@@ -407,22 +407,26 @@ namespace InstallDesigner.Common
 
                 int statusVar = -1;
                 int statusBegin = -1;
+                // The block's own end is its last line with "end", so a nested begin/end or a word
+                // such as "Sender" stays a statement.
+                int lastEnd = Array.FindLastIndex(lines, line => line.Contains("end"));
 
                 for (int i = 0; i < lines.Length; i++)
                 {
-                    // Each line is classified by substring in this order: var, then begin, then
-                    // end. Lines between var and begin are collected as variables, and lines after
-                    // begin until end as statements. Marker lines themselves are dropped.
-                    if (lines[i].Contains("var"))
+                    // Outside the block each line is classified by substring in this order: var,
+                    // then begin, then the block's end. Lines between var and begin are collected
+                    // as variables, and lines after begin until that end as statements. Marker
+                    // lines themselves are dropped.
+                    if (statusVar == -1 && statusBegin == -1 && lines[i].Contains("var"))
                     {
                         statusVar = i;
                     }
-                    else if (lines[i].Contains("begin"))
+                    else if (statusBegin == -1 && lines[i].Contains("begin"))
                     {
                         statusBegin = i;
                         statusVar = -1;
                     }
-                    else if (lines[i].Contains("end"))
+                    else if (i == lastEnd)
                     {
                         statusBegin = -1;
                         statusVar = -1;
@@ -567,7 +571,7 @@ namespace InstallDesigner.Common
 				{
 					if (!string.IsNullOrEmpty(text.Value.ToString()))
 					{
-						_script.Add(string.Format("	{0}.Text := '{1}';", controlName, text.Value));
+						_script.Add(string.Format("	{0}.Text := '{1}';", controlName, text.Value.ToString().Replace("'", "''")));
 					}
 				}
 				else
@@ -623,7 +627,7 @@ namespace InstallDesigner.Common
 
 				foreach (string itemValue in itemValues)
 				{
-					_script.Add(string.Format("	{0}.Items.Add('{1}');", controlName, itemValue));
+					_script.Add(string.Format("	{0}.Items.Add('{1}');", controlName, itemValue.Replace("'", "''")));
 				}
 			}
 			// Combo/Dropdown
@@ -680,6 +684,7 @@ namespace InstallDesigner.Common
 					FontPr.VarName = temp_varname;
 				}
 			}
+			globalFont.Dispose();
 		}
 
 		/// <summary>
@@ -796,7 +801,7 @@ namespace InstallDesigner.Common
 			_script.Add("	${EndIf}");
 
 			// Headers
-			_script.Add(string.Format("\n	!insertmacro MUI_HEADER_TEXT \"{0}\" \"{1}\"", GetDef(_formScriptPrs, "Title"), GetDef(_formScriptPrs, "Subtitle")));
+			_script.Add(string.Format("\n	!insertmacro MUI_HEADER_TEXT \"{0}\" \"{1}\"", GetDef(_formScriptPrs, "Title").Replace("\"", "$\\\""), GetDef(_formScriptPrs, "Subtitle").Replace("\"", "$\\\"")));
 
 			// Font
 			FontPr font = GetScriptPr<FontPr>(_formScriptPrs);
@@ -930,7 +935,7 @@ namespace InstallDesigner.Common
 			}
 
 			// First Line of Control creation - CurName, Position and Text
-			_script.Add(string.Format("	${{NSD_Create{0}}} {1} \"{2}\"", controlType, pos, GetDef(controlProps, "Text")));
+			_script.Add(string.Format("	${{NSD_Create{0}}} {1} \"{2}\"", controlType, pos, GetDef(controlProps, "Text").Replace("\"", "$\\\"")));
 
 			// Control Name
 			string controlName2 = "$" + GetDef(controlProps, "Script_Name", formName);
@@ -1002,14 +1007,14 @@ namespace InstallDesigner.Common
 				{
 					foreach (String text in itemsArray)
 					{
-						_script.Add(string.Format("	${{NSD_CB_AddString}} {0} \"{1}\"", controlName2, text));
+						_script.Add(string.Format("	${{NSD_CB_AddString}} {0} \"{1}\"", controlName2, text.Replace("\"", "$\\\"")));
 					}
 				}
 				if (controlType == "ListBox")
 				{
 					foreach (String text in itemsArray)
 					{
-						_script.Add(string.Format("	${{NSD_LB_AddString}} {0} \"{1}\"", controlName2, text));
+						_script.Add(string.Format("	${{NSD_LB_AddString}} {0} \"{1}\"", controlName2, text.Replace("\"", "$\\\"")));
 					}
 				}
 			}
@@ -1040,7 +1045,8 @@ namespace InstallDesigner.Common
 				// Example: form Page1 and control Image1 give varPage1.Image1.Image, which
 				// receives the image handle from NSD_SetImage.
 				string tempVarName = string.Format("var{0}.{1}.Image", formName, controlName);
-				_script.Add(string.Format("	Var {0}{1}", controlsGlobalVars ? "/GLOBAL " : string.Empty, tempVarName));
+				// Declared inside the page's function, where NSIS takes only global variables.
+				_script.Add(string.Format("	Var /GLOBAL {0}", tempVarName));
 
 				bool Stretched = false;
 				StretchedPr StretchedPr = GetScriptPr<StretchedPr>(controlProps);
@@ -1144,9 +1150,9 @@ namespace InstallDesigner.Common
         
         private string GetNsisEventBody(string eventName, List<ScriptPr> scriptPrs)
         {
-            // Starts empty rather than null, so an event with no stored body still gets an empty
-            // body line and never the stub or message branch in CreateNsisEventHandlers.
-            string evBody = string.Empty;
+            // Stays null when no body is stored, so CreateNsisEventHandlers writes the stub or the
+            // message instead.
+            string evBody = null;
 
             switch (eventName)
             {
@@ -1204,6 +1210,7 @@ namespace InstallDesigner.Common
 					_script.Add("	" + ((IScriptNsis)FontPr).Definition(null));
 				}
 			}
+			globalFont.Dispose();
 		}
 
 		#endregion

@@ -151,9 +151,9 @@ namespace InstallDesigner.Scripts
         /// <returns>String containing definition of the object's instance.</returns>
         string IScriptInno.Definition(object data)
         {
-            // data is the control's variable name; a single quote in the text is not doubled, so
-            // it ends up inside the Pascal literal as is.
-            return string.Format("\t{0}.Caption := '{1}';", data.ToString(), Value.ToString());
+            // data is the control's variable name; a single quote in the text is doubled, as the
+            // Pascal literal takes it.
+            return string.Format("\t{0}.Caption := '{1}';", data.ToString(), Value.ToString().Replace("'", "''"));
         }
     }
 
@@ -823,9 +823,9 @@ namespace InstallDesigner.Scripts
         {
             if (Value == null)
                 return string.Empty;
-            // The Inno form writes a ReadOnly assignment from this multiline flag, same text as
-            // ReadOnlyPr.
-            return string.Format("\t{0}.ReadOnly := {1};", data.ToString(), (bool)Value ? "True" : "False");
+            // Inno Setup's edit has no multiline setting (Multiline is offered for NSIS only), so
+            // no line is written, least of all ReadOnlyPr's.
+            return string.Empty;
         }
 
         /// <summary>
@@ -912,9 +912,8 @@ namespace InstallDesigner.Scripts
         {
             if (Value == null)
                 return string.Empty;
-            // The RTF is placed inside single quotes without escaping, so any quote in the markup
-            // lands in the Pascal literal.
-            return string.Format("\t{0}.RTFText := '{1}';", data.ToString(), Value.ToString());            
+            // The RTF is placed inside single quotes, with each quote in the markup doubled.
+            return string.Format("\t{0}.RTFText := '{1}';", data.ToString(), Value.ToString().Replace("'", "''"));            
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace InstallDesigner.Scripts {
 
         string IScriptNsis.Definition(object data)
         {
-            // The emitted line carries only data as its argument.
-            return string.Format("\t${{NSD_TrackBar_SetPos}} {0}", data.ToString());
+            // data is the control's variable, followed by this property's value.
+            return string.Format("\t${{NSD_TrackBar_SetPos}} {0} {1}", data.ToString(), Value);
         } // End function
     } // End class
 } // End namespace

@@ -18,11 +18,13 @@ namespace InstallDesigner.Tests
             return Path.Combine(folder, "stubs", path);
         }
 
-        static CompileResults Compile(DesignerPlatform platform, string eventBody, string compiler)
+        static CompileResults Compile(DesignerPlatform platform, string eventBody, string compiler, string picture = null)
         {
             var mainForm = DesignTests.NewMainForm(platform);
             var button = mainForm.AddNewControl("Button", new Point(10, 10));
             mainForm.AddNewControl("Label", new Point(10, 40));
+            if (picture != null)
+                DesignTests.GridProperty(mainForm.AddNewControl("PictureBox", new Point(10, 70)), platform, "FileName").SetValue(null, picture);
             DesignTests.GridProperty(button, platform, "Script_OnClick").SetValue(null, "Button1_Click");
             DesignTests.GridProperty(button, platform, "Script_OnClickBody").SetValue(null, new ScriptData { Script = eventBody });
             string file = Path.Combine(Path.GetTempPath(), "compile" + platform + ".json");
@@ -43,8 +45,12 @@ namespace InstallDesigner.Tests
         public void AnNsisPageBuildsExampleExeWithMakensis()
         {
             File.Delete(Path.Combine(Path.GetTempPath(), "InstallDesigner_Nsis", "Example.exe"));
+            string picture = Path.Combine(Path.GetTempPath(), "compile-picture.bmp");
+            using (var bitmap = new Bitmap(4, 4))
+                bitmap.Save(picture, System.Drawing.Imaging.ImageFormat.Bmp);
 
-            CompileResults results = Compile(DesignerPlatform.Nsis, "MessageBox MB_OK \"clicked\"", "makensis/makensis");
+            // The picture's variable is declared inside the page's function.
+            CompileResults results = Compile(DesignerPlatform.Nsis, "MessageBox MB_OK \"clicked\"", "makensis/makensis", picture);
 
             Assert.True(results.Success, results.ErrorText);
             Assert.True(File.Exists(results.ExeFile));

@@ -93,6 +93,27 @@ namespace InstallDesigner.Tests
             Assert.Contains("${NSD_AddStyle} $varPage1.lblHello ${WS_TABSTOP}", script);
         }
 
+        [Fact]
+        public void TheInnoSetupScriptDoublesQuotesAndKeepsTheWholeEventBody()
+        {
+            var mainForm = NewMainForm(DesignerPlatform.InnoSetup);
+            Control label = mainForm.AddNewControl("Label", new Point(10, 10));
+            Control textBox = mainForm.AddNewControl("TextBox", new Point(10, 40));
+            Control comboBox = mainForm.AddNewControl("ComboBox", new Point(10, 70));
+            GridProperty(label, DesignerPlatform.InnoSetup, "Text").SetValue(null, "Let's go");
+            GridProperty(textBox, DesignerPlatform.InnoSetup, "Text").SetValue(null, "it's");
+            GridProperty(comboBox, DesignerPlatform.InnoSetup, "Script_Items").SetValue(null, new[] { "Bob's" });
+            GridProperty(label, DesignerPlatform.InnoSetup, "Script_OnClick").SetValue(null, "Label1_Click");
+            GridProperty(label, DesignerPlatform.InnoSetup, "Script_OnClickBody").SetValue(null, new ScriptData { Script = string.Join(Environment.NewLine,
+                "var", "  n: Integer;", "begin", "  if Sender = Label1 then", "  begin", "    n := 1;", "  end;", "  MsgBox('done', mbInformation, MB_OK);", "end;") });
+
+            string script = mainForm.Page.Compile(null, true);
+            Assert.Contains("Label1.Caption := 'Let''s go';", script);
+            Assert.Contains("TextBox1.Text := 'it''s';", script);
+            Assert.Contains("ComboBox1.Items.Add('Bob''s');", script);
+            Assert.Contains(string.Join(Environment.NewLine, "if Sender = Label1 then", "begin", "n := 1;", "end;", "MsgBox('done', mbInformation, MB_OK);"), script);
+        }
+
         class GridContext : ITypeDescriptorContext
         {
             public object Instance { get; set; }
