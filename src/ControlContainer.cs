@@ -380,7 +380,7 @@ namespace InstallDesigner
 		
 		/// <summary>
 		/// containerName is "Dialog" unless the page has a Script_Name property. Any exception ends
-		/// the load with result still true, and controls added before it stay on the page.
+		/// the load with result false, and controls added before it stay on the page.
 		/// EnumerateControls runs in every case.
 		/// </summary>
 		public bool OpenContainer(ContainerSerializer containerSerializer, bool setControlsDefs, out string containerName)
@@ -395,12 +395,13 @@ namespace InstallDesigner
 
 					Hashtable oned = new Hashtable();
 
-					// A duplicate property name makes Hashtable.Add throw, so no controls are
-					// loaded.
+					// For a repeated property name the first value wins, as for the controls.
 					foreach( ScriptPr kv in containerSerializer.Designer.Properties ) {
+						if( oned.ContainsKey(kv.Name) )
+							continue;
 						oned.Add(kv.Name, kv.Value);
 						
-						if( kv.Name == "Script_Name" )
+						if( kv.Name == "Script_Name" && kv.Value != null )
 							containerName = kv.Value.ToString();
 					}
 
@@ -414,7 +415,7 @@ namespace InstallDesigner
 						string name = string.Format("Control{0}", ++i);
 						ScriptPr propertyConverter = ctrlSers.Properties.Find( x => x.Name == "Script_Name" );
 						
-						if( propertyConverter != null )
+						if( propertyConverter != null && propertyConverter.Value != null )
 							name = propertyConverter.Value.ToString();
 						
 						Control ctrl = ControlFactory.CreateControl( ctrlSers.Type, "", name );
@@ -448,7 +449,7 @@ namespace InstallDesigner
 					}
 				}
 				catch( Exception ) {
-                    
+					result = false;
 				}
 			}
 

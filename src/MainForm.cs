@@ -838,7 +838,9 @@ namespace InstallDesigner
 
             ControlContainer page = CreatePage(design.Platform);
             string containerName;
-            page.Open(fileName, out containerName);
+            if (!page.Open(fileName, out containerName))
+                MessageBox.Show(this, string.Format("The file {0} could not be read whole; the page shows what was read.", fileName),
+                    EvaluationInfo.coInstallDesigner, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             ShowPage(page, design.Platform);
             _fileName = fileName;
             AddRecentFile(fileName);

@@ -141,13 +141,12 @@ namespace InstallDesigner {
 
             control = Control.FromHandle(msg.HWnd);
 
-            // A paint for the container or any control inside it refreshes the whole main form
-            // instead; SetForm must have run first. Mono queues the paints that Refresh causes
-            // and passes them through here again, so there each window paints itself.
-            if (_frameContainer != null && _frameContainer.Contains(control) && !IsMono) {
+            // A paint for any control inside the container repaints the main form as well;
+            // SetForm must have run first. The control still paints itself, and the main form's
+            // own area alone is invalidated, so its paint brings no new paint of the control.
+            if (_frameContainer != null && _frameContainer.Contains(control)) {
                 if (msg.Msg == WM_PAINT) {
-                    _formMain.Refresh();
-                    return true;
+                    _formMain.Invalidate();
                 }
             }
 

@@ -103,7 +103,9 @@ namespace InstallDesigner.Common
 
         public void ClearSearch()
         {
-            // Dropping the timer reference means the next keystroke creates a new timer.
+            // A pending search is dropped with its timer; the next keystroke creates a new one.
+            if (_typingTimer != null)
+                _typingTimer.Dispose();
             _typingTimer = null;
 
             // Clear text box.
@@ -158,6 +160,8 @@ namespace InstallDesigner.Common
             {
                 components.Dispose();
             }
+            if (disposing && _typingTimer != null)
+                _typingTimer.Dispose();
             base.Dispose(disposing);
         }
 

@@ -76,7 +76,7 @@ namespace InstallDesigner.Controls
                     // Rebuilds the old value by ticking each name from the previous comma-joined
                     // text, e.g. "A, B" ticks "A" and "B"; Trim removes the space after each
                     // comma.
-                    if (selections != null && !string.IsNullOrEmpty(text))
+                    if (selections.Values != null && !string.IsNullOrEmpty(text))
                         foreach (var item in text.Split(','))
                             ((Dictionary<string, bool>)selections.Values)[item.Trim()] = true;
 

@@ -145,15 +145,15 @@ namespace InstallDesigner.Controls
         }
 
         /// <summary>
-        /// The path is stored before loading, so if Bitmap throws the stored FileName already holds
-        /// the new path while Image keeps the old picture.
+        /// The path is stored after loading, so if Bitmap throws FileName and Image keep the old
+        /// picture.
         /// </summary>
         private void setFileName(string value)
         {
-            _fileName = value;
             // A null or empty path makes the Bitmap constructor throw, so this property cannot be
             // cleared back to no file.
-            Image = new Bitmap(_fileName);
+            Image = new Bitmap(value);
+            _fileName = value;
             // Every new file turns stretching back on, overriding an earlier choice of Stretched
             // false.
             SizeMode = PictureBoxSizeMode.StretchImage;

@@ -60,6 +60,11 @@ namespace InstallDesigner.Tests
             Assert.True(mainForm.SaveAs(file));
             Assert.Equal(script, File.ReadAllText(Path.ChangeExtension(file, scriptExtension)));
 
+            // A page property that the file repeats keeps its first value, and every control opens.
+            var design = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file));
+            ((Newtonsoft.Json.Linq.JArray)design["Designer"]["Properties"]).Add(new Newtonsoft.Json.Linq.JObject { ["Name"] = "Title", ["Value"] = "Other" });
+            File.WriteAllText(file, design.ToString());
+
             var reopened = DesignTests.ShownMainForm();
             Assert.True(reopened.OpenFile(file));
             Assert.Equal(names, string.Join(",", reopened.Page.Controls.Cast<Control>().Select(c => c.GetType().Name)));
