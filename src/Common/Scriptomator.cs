@@ -283,7 +283,7 @@ namespace InstallDesigner.Common
 			// StartPagePr is read without a null check, so the form list must contain it. Its enum
 			// name is written as the page to place the new page after.
 			_script.Add(string.Format("	{0} := CreateCustomPage({1}, '{2}', '{3}');", FormName, ((StartPage)(GetScriptPr<StartPagePr>(_formScriptPrs).Value)).ToString(),
-				GetDef(_formScriptPrs, "Title").Replace("'", "''"), GetDef(_formScriptPrs, "Subtitle").Replace("'", "''")));
+				ScriptPr.InnoString(GetDef(_formScriptPrs, "Title")), ScriptPr.InnoString(GetDef(_formScriptPrs, "Subtitle"))));
 			
 			// On any valid Events -> PageSetter
 			OnBackButtonClickEv stbEv = GetScriptPrName<OnBackButtonClickEv>(_formScriptPrs, "OnBackButtonClick");
@@ -571,7 +571,7 @@ namespace InstallDesigner.Common
 				{
 					if (!string.IsNullOrEmpty(text.Value.ToString()))
 					{
-						_script.Add(string.Format("	{0}.Text := '{1}';", controlName, text.Value.ToString().Replace("'", "''")));
+						_script.Add(string.Format("	{0}.Text := '{1}';", controlName, ScriptPr.InnoString(text.Value.ToString())));
 					}
 				}
 				else
@@ -627,7 +627,7 @@ namespace InstallDesigner.Common
 
 				foreach (string itemValue in itemValues)
 				{
-					_script.Add(string.Format("	{0}.Items.Add('{1}');", controlName, itemValue.Replace("'", "''")));
+					_script.Add(string.Format("	{0}.Items.Add('{1}');", controlName, ScriptPr.InnoString(itemValue)));
 				}
 			}
 			// Combo/Dropdown
@@ -801,7 +801,7 @@ namespace InstallDesigner.Common
 			_script.Add("	${EndIf}");
 
 			// Headers
-			_script.Add(string.Format("\n	!insertmacro MUI_HEADER_TEXT \"{0}\" \"{1}\"", GetDef(_formScriptPrs, "Title").Replace("\"", "$\\\""), GetDef(_formScriptPrs, "Subtitle").Replace("\"", "$\\\"")));
+			_script.Add(string.Format("\n	!insertmacro MUI_HEADER_TEXT \"{0}\" \"{1}\"", ScriptPr.NsisString(GetDef(_formScriptPrs, "Title")), ScriptPr.NsisString(GetDef(_formScriptPrs, "Subtitle"))));
 
 			// Font
 			FontPr font = GetScriptPr<FontPr>(_formScriptPrs);
@@ -935,7 +935,7 @@ namespace InstallDesigner.Common
 			}
 
 			// First Line of Control creation - CurName, Position and Text
-			_script.Add(string.Format("	${{NSD_Create{0}}} {1} \"{2}\"", controlType, pos, GetDef(controlProps, "Text").Replace("\"", "$\\\"")));
+			_script.Add(string.Format("	${{NSD_Create{0}}} {1} \"{2}\"", controlType, pos, ScriptPr.NsisString(GetDef(controlProps, "Text"))));
 
 			// Control Name
 			string controlName2 = "$" + GetDef(controlProps, "Script_Name", formName);
@@ -1007,14 +1007,14 @@ namespace InstallDesigner.Common
 				{
 					foreach (String text in itemsArray)
 					{
-						_script.Add(string.Format("	${{NSD_CB_AddString}} {0} \"{1}\"", controlName2, text.Replace("\"", "$\\\"")));
+						_script.Add(string.Format("	${{NSD_CB_AddString}} {0} \"{1}\"", controlName2, ScriptPr.NsisString(text)));
 					}
 				}
 				if (controlType == "ListBox")
 				{
 					foreach (String text in itemsArray)
 					{
-						_script.Add(string.Format("	${{NSD_LB_AddString}} {0} \"{1}\"", controlName2, text.Replace("\"", "$\\\"")));
+						_script.Add(string.Format("	${{NSD_LB_AddString}} {0} \"{1}\"", controlName2, ScriptPr.NsisString(text)));
 					}
 				}
 			}

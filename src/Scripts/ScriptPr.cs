@@ -7,7 +7,8 @@ namespace InstallDesigner.Scripts
     using InstallDesigner.Controls;
 
     /// <summary>
-    /// A base class for all ScriptPr classes. Provides PlatformAsString helper.
+    /// A base class for all ScriptPr classes. Provides the PlatformAsString, InnoString and
+    /// NsisString helpers.
     /// </summary>
     [Serializable]
     public class ScriptPr
@@ -35,6 +36,22 @@ namespace InstallDesigner.Scripts
                 return "NSIS";
             else
                 return "Inno Setup";
+        }
+
+        /// <summary>
+        /// The text as it stands inside an Inno Setup (Pascal) literal: each single quote doubled.
+        /// </summary>
+        public static string InnoString(string text)
+        {
+            return text.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// The text as it stands inside an NSIS double-quoted string: each double quote as $\".
+        /// </summary>
+        public static string NsisString(string text)
+        {
+            return text.Replace("\"", "$\\\"");
         }
     }
 
@@ -153,7 +170,7 @@ namespace InstallDesigner.Scripts
         {
             // data is the control's variable name; a single quote in the text is doubled, as the
             // Pascal literal takes it.
-            return string.Format("\t{0}.Caption := '{1}';", data.ToString(), Value.ToString().Replace("'", "''"));
+            return string.Format("\t{0}.Caption := '{1}';", data.ToString(), InnoString(Value.ToString()));
         }
     }
 
@@ -913,7 +930,7 @@ namespace InstallDesigner.Scripts
             if (Value == null)
                 return string.Empty;
             // The RTF is placed inside single quotes, with each quote in the markup doubled.
-            return string.Format("\t{0}.RTFText := '{1}';", data.ToString(), Value.ToString().Replace("'", "''"));            
+            return string.Format("\t{0}.RTFText := '{1}';", data.ToString(), InnoString(Value.ToString()));            
         }
 
         /// <summary>

@@ -421,9 +421,8 @@ namespace InstallDesigner.Settings
                 if (rk != null)
                 {
                     path = rk.GetValue("Path").ToString();
-                    path += @"\";
-                    // Drops the doubled separator if the stored path already ended in one, e.g.
-                    // "C:\App\" + "\" becomes "C:\App\"; a share's leading "\\" stays.
+                    // Ends in exactly one separator, e.g. "C:\App" and "C:\App\" both become
+                    // "C:\App\"; a share's leading "\\" stays.
                     path = path.TrimEnd('\\') + @"\";
                 }
             }

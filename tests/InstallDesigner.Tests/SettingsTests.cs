@@ -82,7 +82,7 @@ namespace InstallDesigner.Tests
                 var inno = new PageEditorInnoSetup("Inno Setup settings", settingsForm);
                 foreach (SettingsPage page in new SettingsPage[] { nsis, inno })
                 {
-                    var path = (Label)page.GetType().GetField("labelPath", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                    var path = (Label)Private(page, "labelPath");
                     path.Text = "/opt/" + page.Caption;
                     page.WasChanged = true;
                     page.SaveChanges();
